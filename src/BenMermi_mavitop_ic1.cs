@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BenMermi_mavitop_ic1 : MonoBehaviour
+{
+    // Update is called once per frame
+    void Update()
+    {
+        // Spins clockwise at 100 degrees per second, independent of frame rate.
+        transform.Rotate(0f, 0f, -(100f * Time.deltaTime));
+    }
+}

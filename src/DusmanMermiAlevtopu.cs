@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Homing fireball that re-aims at hedef when it moves, then explodes on the player, takes health
+/// and shakes them.
+/// </summary>
+public class DusmanMermiAlevtopu : MonoBehaviour
+{
+    public UnityEngine.Transform hedef;
+    Vector3 eskiPozisyonu;
+    float detatimeKontrolu;
+    public float power = 10;
+    private string hedefAdi;
+    Rigidbody2D rb;
+    public float faster = 600;
+
+    void Start()
+    {
+        rb = GetComponent<Rigidbody2D>();
+       // Lifetime cap: the projectile is destroyed after 5 seconds if it has not hit anything.
+       Invoke("KendiniYoket", 5);
+        eskiPozisyonu = hedef.transform.position;
+        // The name is captured once; steering stops if the target is renamed.
+        hedefAdi = hedef.transform.transform.name;
+    }
+    void FixedUpdate()
+    {
+
+        // Re-aims at most about every 0.05 s.
+        if (detatimeKontrolu > 0.05f && hedef != null)
+        {
+
+            if (eskiPozisyonu != hedef.transform.position && hedefAdi == hedef.transform.transform.name)
+            {
+                Vector3 diff = hedef.transform.position - transform.position;
+                // Atan2 gives degrees from +x. A target straight above, diff (0, 1), gives 90.
+                float angle = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
+
+                transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
+
+                eskiPozisyonu = hedef.transform.position;
+            }
+
+            detatimeKontrolu = 0;
+        }
+        else if (hedef == null)
+        {
+        }
+        detatimeKontrolu += Time.deltaTime;
+
+        // With a 0.02 s fixed step, 600 * 0.02 = 12 units per second along transform.right.
+        rb.velocity = transform.right * faster * Time.deltaTime;
+
+    }
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.gameObject.tag == "Ben" )
+        {
+                GameObject go = (GameObject)Resources.Load("dusman/patlama/alevtopu_patlama");
+
+                // The effect lands at a random spot within ±0.4 in x and ±0.2 in y of the player.
+                float x = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
+                float y = Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
+
+                Vector3 go3 = new Vector3(x, y);
+
+                GameObject b = Instantiate(go, go3, Quaternion.identity);
+                // Parented so the effect moves with the player.
+                b.transform.parent = collision.gameObject.transform;
+                collision.gameObject.GetComponent<kat_deneme>().live_strong -= power;
+                collision.gameObject.GetComponent<kat_deneme>().Salla();
+              
+            
+            this.KendiniYoket();
+        }
+    }
+    void KendiniYoket()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class MermiAlevTopu : MonoBehaviour
+{
+    public bool tr;
+    Rigidbody2D rb;
+    // Start is called before the first frame update
+    void Start()
+    {
+        rb = GetComponent<Rigidbody2D>();
+        Invoke("KendiniYoket", 7);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Speed depends on frame rate: about 3.3 units per second at 60 fps.
+        rb.velocity = transform.right * 200 * Time.deltaTime;
+    }
+
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        // Only a trigger tagged Dusman stops it, otherwise it lives the full 7 seconds.
+        if(collision.gameObject.tag == "Dusman")
+        {
+            Destroy(this.gameObject);
+        }
+    }
+
+    void KendiniYoket()
+    {
+        Destroy(this.gameObject);
+
+    }
+
+}
