@@ -1,0 +1,140 @@
+// Stand-in for Unity's Animator, audio, sprites and textures, Rect and Color: state only, no rendering or sound.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        readonly HashSet<string> triggers = new HashSet<string>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+            triggers.Remove(name);
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            bools[name] = value;
+        }
+
+        // True for a set bool and for a trigger that is set.
+        public bool GetBool(string name)
+        {
+            return triggers.Contains(name) || (bools.TryGetValue(name, out bool value) && value);
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1;
+        public bool loop;
+        bool playing;
+
+        public bool isPlaying
+        {
+            get { return playing; }
+        }
+
+        public void Play()
+        {
+            playing = clip != null;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
+    }
+
+    // The host makes one with new AudioClip("name").
+    public class AudioClip : Object
+    {
+        public AudioClip(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+    }
+
+    public class Texture2D : Object
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public int width { get; }
+        public int height { get; }
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+        }
+    }
+
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static Color white
+        {
+            get { return new Color(1, 1, 1, 1); }
+        }
+
+        public override string ToString()
+        {
+            return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")";
+        }
+    }
+}
