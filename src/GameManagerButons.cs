@@ -91,6 +91,16 @@ public class GameManagerButons : MonoBehaviour {
         LevelAc("start");
     }
 
+    /// <summary>
+    /// The win panel's playNextButton: the next level, which the menu also opens after a win.
+    /// </summary>
+    public void PlayNext()
+    {
+        PlayerPrefs.SetInt("levelcpu", PlayerPrefs.GetInt("levelcpu") + 1);
+        Time.timeScale = 1;
+        LevelAc("level");
+    }
+
     private void LevelAc(string lvlAd)
     {
         SceneManager.LoadScene(lvlAd);

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host: registers the scenes and prefabs, runs the frames and carries out the typed commands.
+/// </summary>
+public static class Oyun
+{
+    /// <summary>
+    /// Work Unity's layout and scroll components would do each frame (the level list in start).
+    /// </summary>
+    public static Action Duzen;
+
+    public static void Kur(string sahne)
+    {
+        Host.Reset();
+        Duzen = null;
+        Sahneler.Kaydet();
+        Host.LoadScene(sahne);
+        Kare();
+    }
+
+    public static void Kare()
+    {
+        if (Duzen != null)
+        {
+            Duzen();
+        }
+        Host.Frame();
+    }
+
+    public static void Bekle(float saniye)
+    {
+        for (int i = 0; i < Math.Round(saniye / 0.02f); i++)
+        {
+            Kare();
+        }
+    }
+
+    /// <summary>
+    /// Carries out one command line and returns what it prints.
+    /// </summary>
+    public static string Komut(string satir)
+    {
+        string[] p = satir.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (p.Length == 0)
+        {
+            return "";
+        }
+        GameObject go = p.Length > 1 && p[0] != "wait" ? Bul(p[1]) : null;
+        if (go == null && p.Length > 1 && p[0] != "wait")
+        {
+            return "not found: " + p[1] + "\n";
+        }
+        switch (p[0])
+        {
+            case "click":
+                if (go.GetComponent<Button>() != null)
+                {
+                    go.GetComponent<Button>().onClick.Invoke();
+                }
+                Kare();
+                return "";
+            case "tap":
+                Host.SetTouch(go.transform.position, TouchPhase.Began);
+                Kare();
+                Kare();
+                return "";
+            case "select":
+                go.GetComponent<Dropdown>().value = int.Parse(p[2]);
+                Kare();
+                return "";
+            case "type":
+                go.GetComponent<TMP_InputField>().text = p.Length > 2 ? p[2] : "";
+                Kare();
+                return "";
+            case "scroll":
+                go.GetComponent<ScrollRect>().verticalNormalizedPosition = float.Parse(p[2], CultureInfo.InvariantCulture);
+                Kare();
+                return "";
+            case "wait":
+                Bekle(float.Parse(p[1], CultureInfo.InvariantCulture));
+                return "";
+            case "show":
+                return Goster();
+        }
+        return "unknown command: " + p[0] + "\n";
+    }
+
+    /// <summary>
+    /// An active object by name, or a path from it through child names or indices (kat-0/0).
+    /// </summary>
+    public static GameObject Bul(string yol)
+    {
+        string[] parca = yol.Split('/');
+        GameObject go = GameObject.Find(parca[0]);
+        for (int i = 1; i < parca.Length && go != null; i++)
+        {
+            int sira;
+            Transform cocuk = int.TryParse(parca[i], out sira)
+                ? (sira < go.transform.childCount ? go.transform.GetChild(sira) : null)
+                : go.transform.Find(parca[i]);
+            go = cocuk != null ? cocuk.gameObject : null;
+        }
+        return go;
+    }
+
+    public static string Goster()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject kok in Host.Roots)
+        {
+            Yaz(sb, kok.transform, 0);
+        }
+        return sb.ToString();
+    }
+
+    static void Yaz(StringBuilder sb, Transform t, int derinlik)
+    {
+        GameObject go = t.gameObject;
+        if (!go.activeSelf)
+        {
+            return;
+        }
+        sb.Append(' ', derinlik * 2).Append(go.name);
+        if (go.GetComponent<TextMeshProUGUI>() != null)
+        {
+            sb.Append(" \"").Append(go.GetComponent<TextMeshProUGUI>().text).Append('"');
+        }
+        if (go.GetComponent<TextMeshPro>() != null)
+        {
+            sb.Append(" \"").Append(go.GetComponent<TextMeshPro>().text).Append('"');
+        }
+        if (go.GetComponent<Text>() != null)
+        {
+            sb.Append(" \"").Append(go.GetComponent<Text>().text).Append('"');
+        }
+        if (go.GetComponent<TMP_InputField>() != null)
+        {
+            sb.Append(" \"").Append(go.GetComponent<TMP_InputField>().text).Append('"');
+        }
+        if (go.GetComponent<Image>() != null && go.GetComponent<Image>().fillAmount < 1)
+        {
+            sb.Append(" fill=").Append(go.GetComponent<Image>().fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+        }
+        if (go.GetComponent<Dropdown>() != null)
+        {
+            sb.Append(" value=").Append(go.GetComponent<Dropdown>().value);
+        }
+        if (go.GetComponent<kat_deneme>() != null)
+        {
+            sb.Append(" live_strong=").Append(go.GetComponent<kat_deneme>().live_strong.ToString(CultureInfo.InvariantCulture));
+        }
+        if (go.GetComponent<dusman_kat_deneme>() != null)
+        {
+            sb.Append(" live_strong=").Append(go.GetComponent<dusman_kat_deneme>().live_strong.ToString(CultureInfo.InvariantCulture));
+        }
+        sb.Append('\n');
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Yaz(sb, t.GetChild(i), derinlik + 1);
+        }
+    }
+}

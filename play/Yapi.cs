@@ -1,0 +1,80 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// Small builders for the scenes and prefabs: what Unity's scene and prefab files held, made in
+/// code. Art is a blank placeholder.
+/// </summary>
+public static class Yapi
+{
+    public static GameObject Nesne(string ad, GameObject ust = null, float x = 0, float y = 0, bool aktif = true)
+    {
+        GameObject go = new GameObject(ad);
+        if (ust != null)
+        {
+            go.transform.parent = ust.transform;
+        }
+        go.transform.position = new Vector3(x, y, 0);
+        if (!aktif)
+        {
+            go.SetActive(false);
+        }
+        return go;
+    }
+
+    public static GameObject Yazi(string ad, GameObject ust, string metin = "", bool aktif = true)
+    {
+        GameObject go = Nesne(ad, ust, 0, 0, aktif);
+        go.AddComponent<TextMeshProUGUI>().text = metin;
+        return go;
+    }
+
+    public static GameObject Resim(string ad, GameObject ust, bool aktif = true)
+    {
+        GameObject go = Nesne(ad, ust, 0, 0, aktif);
+        go.AddComponent<Image>();
+        return go;
+    }
+
+    /// <summary>
+    /// A button named after the method it calls, as the host's click command finds it.
+    /// </summary>
+    public static GameObject Buton(GameObject ust, UnityAction eylem)
+    {
+        return Buton(eylem.Method.Name, ust, eylem);
+    }
+
+    public static GameObject Buton(string ad, GameObject ust, UnityAction eylem, bool aktif = true)
+    {
+        GameObject go = Resim(ad, ust, aktif);
+        go.AddComponent<Button>().onClick.AddListener(eylem);
+        return go;
+    }
+
+    public static GameObject Animasyon(string ad, GameObject ust, bool aktif = true)
+    {
+        GameObject go = Nesne(ad, ust, 0, 0, aktif);
+        go.AddComponent<Animator>();
+        return go;
+    }
+
+    public static AudioSource Ses(GameObject go, string klip = null)
+    {
+        AudioSource kaynak = go.AddComponent<AudioSource>();
+        if (klip != null)
+        {
+            kaynak.clip = new AudioClip(klip);
+        }
+        return kaynak;
+    }
+
+    public static BoxCollider2D Carpan(GameObject go, float genislik, float yukseklik, bool tetik = false)
+    {
+        BoxCollider2D carpan = go.AddComponent<BoxCollider2D>();
+        carpan.size = new Vector2(genislik, yukseklik);
+        carpan.isTrigger = tetik;
+        return carpan;
+    }
+}
