@@ -1,7 +1,8 @@
 using System;
-using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.Text;
+using System.Threading;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +16,13 @@ public static class Oyun
     /// Work Unity's layout and scroll components would do each frame (the level list in start).
     /// </summary>
     public static Action Duzen;
+
+    /// <summary>
+    /// The started program paces its frames in real time, as a device does, so downloads can
+    /// arrive during a wait; tests run the frames at once.
+    /// </summary>
+    public static bool GercekZaman;
+    static readonly Stopwatch saat = Stopwatch.StartNew();
 
     public static void Kur(string sahne)
     {
@@ -32,6 +40,16 @@ public static class Oyun
             Duzen();
         }
         Host.Frame();
+        if (GercekZaman)
+        {
+            saat.Stop();
+            int kalan = 20 - (int)saat.ElapsedMilliseconds;
+            if (kalan > 0)
+            {
+                Thread.Sleep(kalan);
+            }
+            saat.Restart();
+        }
     }
 
     public static void Bekle(float saniye)

@@ -8,6 +8,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        Oyun.GercekZaman = true;
         Oyun.Kur(args.Length > 0 ? args[0] : "start");
         string satir;
         while ((satir = Console.ReadLine()) != null && satir.Trim() != "quit")

@@ -158,12 +158,20 @@ namespace UnityEngine
                 }
             }
 
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            // Repeated until a pass starts nothing: what a Start creates gets its own Start before
+            // this frame's Update, as in Unity.
+            bool startedAny = true;
+            while (startedAny)
             {
-                if (mb.awoken && !mb.started && Live(mb))
+                startedAny = false;
+                foreach (MonoBehaviour mb in behaviours.ToArray())
                 {
-                    mb.started = true;
-                    Send(mb, "Start", null);
+                    if (mb.awoken && !mb.started && Live(mb))
+                    {
+                        mb.started = true;
+                        startedAny = true;
+                        Send(mb, "Start", null);
+                    }
                 }
             }
 
