@@ -24,6 +24,8 @@ public static class Sahneler
     public static void Kaydet()
     {
         Host.RegisterScene("start", StartSahnesi.Kur);
+        Host.RegisterScene("shop", ShopSahnesi.Kur);
+        Prefabler.Kaydet();
     }
 
     public static void Ortak()

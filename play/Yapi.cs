@@ -1,3 +1,4 @@
+using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -76,5 +77,34 @@ public static class Yapi
         carpan.size = new Vector2(genislik, yukseklik);
         carpan.isTrigger = tetik;
         return carpan;
+    }
+
+    /// <summary>
+    /// What the Inspector does: sets a script's public field by name, where the script has it.
+    /// </summary>
+    public static void Alan(Component betik, string ad, object deger)
+    {
+        if (betik.GetType().GetField(ad) != null)
+        {
+            betik.GetType().GetField(ad).SetValue(betik, deger);
+        }
+    }
+
+    /// <summary>
+    /// Weapon root [script] → barrel (Animator, turned to aim; the body animation) → muzzle
+    /// (Animator, bullets start here; the bullet animation).
+    /// </summary>
+    public static GameObject Silah(string ad, Type betikTuru, float atisSaniyesi)
+    {
+        GameObject silah = Nesne(ad);
+        GameObject namlu = Animasyon("namlu", silah);
+        namlu.AddComponent<SpriteRenderer>();
+        GameObject agiz = Animasyon("agiz", namlu);
+        agiz.transform.position = new Vector3(0.5f, 0, 0);
+        Component betik = silah.AddComponent(betikTuru);
+        Alan(betik, "AtisSaniyesi", atisSaniyesi);
+        Alan(betik, "GovdeAnimasyonu", namlu);
+        Alan(betik, "MermiAnimasyonu", agiz);
+        return silah;
     }
 }

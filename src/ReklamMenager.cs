@@ -89,8 +89,7 @@ public class ReklamMenager : MonoBehaviour {
 
 	private void UnityVideoAdsRequest()
 	 {
-		// Creating a MonoBehaviour with new reads only its field defaults, not inspector values.
-		ReklamStart rs = new ReklamStart();
+		ReklamStart rs = ReklamStart.Instance;
 		string rs_unity_ad = string.Empty;
         rs_unity_ad=rs.unity_video_adroid;
 		Advertisement.Initialize(rs_unity_ad, true);
