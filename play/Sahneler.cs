@@ -25,7 +25,9 @@ public static class Sahneler
     {
         Host.RegisterScene("start", StartSahnesi.Kur);
         Host.RegisterScene("shop", ShopSahnesi.Kur);
+        Host.RegisterScene("level", LevelSahnesi.Kur);
         Prefabler.Kaydet();
+        SavasPrefabler.Kaydet();
     }
 
     public static void Ortak()

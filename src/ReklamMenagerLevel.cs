@@ -127,7 +127,7 @@ public class ReklamMenagerLevel : MonoBehaviour
     }
     private void UnityVideoAdsRequest()
     {
-        ReklamStart reklamStart = new ReklamStart();
+        ReklamStart reklamStart = ReklamStart.Instance;
         string gameId = string.Empty;
         gameId = reklamStart.unity_video_adroid;
         Advertisement.Initialize(gameId, true);

@@ -48,14 +48,13 @@ public class StartTests : OyunTesti
 
         Komut("click panelItems/3");
         Assert.Equal(1, PlayerPrefs.GetInt("levelcpu"));
-        string hata = Cikti(() =>
-        {
-            Komut("click panelItems/2");
-            Oyun.Bekle(1.5f);
-        }, true);
+        Komut("click panelItems/2");
+        Oyun.Bekle(0.4f);
         Assert.Equal(3, PlayerPrefs.GetInt("levelcpu"));
         Assert.True(Aktif("PanelLoading"));
-        Assert.Contains("level", hata);
+        Oyun.Bekle(1f);
+        Assert.Null(Bul("StartMenager"));
+        Assert.NotNull(Bul("GameMenager").GetComponent<GameMenager>());
     }
 
     [Fact]
@@ -128,9 +127,11 @@ public class StartTests : OyunTesti
 
         Komut("click RightBtn");
         Komut("click Playgame");
-        Oyun.Bekle(0.5f);
+        Oyun.Bekle(0.4f);
         Assert.False(Aktif("PanelHowtoplay"));
         Assert.True(Aktif("PanelLoading"));
+        Oyun.Bekle(1f);
+        Assert.Null(Bul("StartMenager"));
     }
 
     [Fact]
@@ -165,14 +166,13 @@ public class StartTests : OyunTesti
     public void MagazaDugmesiShopYuklemesiniBaslatir()
     {
         Oyun.Kur("start");
-        string hata = Cikti(() =>
-        {
-            Komut("click GotoShop");
-            Oyun.Bekle(1.5f);
-        }, true);
+        Komut("click GotoShop");
+        Oyun.Bekle(0.4f);
         Assert.True(Aktif("PanelLoading"));
         Assert.True(Bul("loadingSilahAnim").GetComponent<Animator>().GetBool("start"));
-        Assert.True(Aktif("StartMenager") || hata.Contains("shop"));
+        Oyun.Bekle(1f);
+        Assert.Null(Bul("StartMenager"));
+        Assert.NotNull(Bul("GameMenager").GetComponent<ShopMenager>());
     }
 
     [Fact]
