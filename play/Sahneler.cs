@@ -26,6 +26,7 @@ public static class Sahneler
         Host.RegisterScene("start", StartSahnesi.Kur);
         Host.RegisterScene("shop", ShopSahnesi.Kur);
         Host.RegisterScene("level", LevelSahnesi.Kur);
+        Host.RegisterScene("olustur", OlusturSahnesi.Kur);
         Prefabler.Kaydet();
         SavasPrefabler.Kaydet();
     }
