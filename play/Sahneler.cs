@@ -29,6 +29,7 @@ public static class Sahneler
         Host.RegisterScene("olustur", OlusturSahnesi.Kur);
         Prefabler.Kaydet();
         SavasPrefabler.Kaydet();
+        IndirmePrefabler.Kaydet();
     }
 
     public static void Ortak()
