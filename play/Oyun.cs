@@ -13,7 +13,8 @@ using UnityEngine.UI;
 public static class Oyun
 {
     /// <summary>
-    /// Work Unity's layout and scroll components would do each frame (the level list in start).
+    /// Work the scene's own Unity parts would do each frame (the level list's layout in start);
+    /// each scene builder sets its own.
     /// </summary>
     public static Action Duzen;
 
@@ -27,7 +28,6 @@ public static class Oyun
     public static void Kur(string sahne)
     {
         Host.Reset();
-        Duzen = null;
         Sahneler.Kaydet();
         Host.LoadScene(sahne);
         Kare();

@@ -27,13 +27,16 @@ public static class Sahneler
         Host.RegisterScene("shop", ShopSahnesi.Kur);
         Host.RegisterScene("level", LevelSahnesi.Kur);
         Host.RegisterScene("olustur", OlusturSahnesi.Kur);
+        Host.RegisterScene("deneme", DenemeSahnesi.Kur);
         Prefabler.Kaydet();
         SavasPrefabler.Kaydet();
         IndirmePrefabler.Kaydet();
+        DenemeSahnesi.Kaydet();
     }
 
     public static void Ortak()
     {
+        Oyun.Duzen = null;
         GameObject kamera = Nesne("Main Camera");
         kamera.tag = "MainCamera";
         kamera.AddComponent<Camera>();
