@@ -127,11 +127,6 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white
-        {
-            get { return new Color(1, 1, 1, 1); }
-        }
-
         public override string ToString()
         {
             return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")";

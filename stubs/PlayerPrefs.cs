@@ -78,14 +78,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            Prefs.ints.Clear();
-            Prefs.floats.Clear();
-            Prefs.strings.Clear();
-            Save();
-        }
-
         static Store Remove(string key)
         {
             Store s = Prefs;

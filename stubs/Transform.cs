@@ -74,11 +74,6 @@ namespace UnityEngine
             get { return parentValue is null ? this : parentValue.root; }
         }
 
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
         // The child goes last among its new siblings; worldPositionStays keeps its world pose.
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
