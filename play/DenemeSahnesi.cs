@@ -34,19 +34,20 @@ public static class DenemeSahnesi
     {
         LevelSahnesi.Kur();
 
-        // Floors left of the player's tower: tag Ben, child 0 the selection highlight, child 1 the
-        // turret with its Animator (child 0) and muzzle (child 1).
+        // Floors right of the enemy's tower, where no bullet of the level passes (an enemy bullet
+        // that hit one would look for kat_deneme on it): tag Ben, child 0 the selection highlight,
+        // child 1 the turret with its Animator (child 0) and muzzle (child 1).
         Game_Maneger eski = Nesne("Game_Maneger").AddComponent<Game_Maneger>();
         eski.katlar = new GameObject[KatAdlari.Length];
         for (int i = 0; i < KatAdlari.Length; i++)
         {
-            GameObject kat = Nesne(KatAdlari[i], null, -12, -3 + i * 1.2f);
+            GameObject kat = Nesne(KatAdlari[i], null, 12, -3 + i * 1.2f);
             kat.tag = "Ben";
             Carpan(kat, 2f, 1f);
             Resim("secim", kat, false);
-            GameObject taret = Nesne("taret", kat, -12, -3 + i * 1.2f);
+            GameObject taret = Nesne("taret", kat, 12, -3 + i * 1.2f);
             Animasyon("animasyon", taret);
-            Nesne("namluAgzi", taret, -11.2f, -3 + i * 1.2f);
+            Nesne("namluAgzi", taret, 12.8f, -3 + i * 1.2f);
             eski.katlar[i] = kat;
         }
 
@@ -66,7 +67,7 @@ public static class DenemeSahnesi
             dm.GetComponent<DusmanMermi4>().hedef = hedef;
             Nesne("ic", dm, 0, hedef.position.y).AddComponent<DusmanMermi4_ic>();
             Vector3 kat1 = eski.katlar[1].transform.position;
-            UnityEngine.Object.Instantiate(Resources.Load("mermi2"), new Vector3(kat1.x + 3, kat1.y, 0), Quaternion.AngleAxis(180, Vector3.forward));
+            UnityEngine.Object.Instantiate(Resources.Load("mermi2"), new Vector3(kat1.x - 3, kat1.y, 0), Quaternion.identity);
         };
     }
 

@@ -21,14 +21,15 @@ public static class OlusturSahnesi
         le.levelItem.AddComponent<RectTransform>();
         GameObject katSayisi = Nesne("KatSayisi", le.levelItem);
         // The template shows all six slots, so a new row's floor count says six floors.
-        katSayisi.AddComponent<Dropdown>().value = 5;
+        Secenekler(katSayisi.AddComponent<Dropdown>(), "", 6, 1).value = 5;
         katSayisi.AddComponent<DrapDoun>();
-        foreach (string[] panel in new[] { new[] { "PanelTower", "kat" }, new[] { "PanelWepon", "silah" } })
+        // A floor dropdown offers the shop's floor levels, a weapon dropdown the 15 enemy weapons.
+        foreach ((string panel, string ad, int sayi) in new[] { ("PanelTower", "kat", Tablo.KatGucPara.GetLength(0)), ("PanelWepon", "silah", 15) })
         {
-            GameObject go = Nesne(panel[0], le.levelItem);
+            GameObject go = Nesne(panel, le.levelItem);
             for (int n = 0; n < 6; n++)
             {
-                Nesne(panel[1] + n, go).AddComponent<Dropdown>();
+                Secenekler(Nesne(ad + n, go).AddComponent<Dropdown>(), ad, sayi, 0);
             }
         }
         Nesne("no", le.levelItem).AddComponent<Text>();
@@ -46,5 +47,14 @@ public static class OlusturSahnesi
         le.degerleriAlText.AddComponent<TMP_InputField>();
         Buton(le.degerleriAl, le.SaveLevelsFromTextInput);
         Buton(le.degerleriAl, le.DegerleriAlPanelKapat);
+    }
+
+    static Dropdown Secenekler(Dropdown dropdown, string onek, int sayi, int ilk)
+    {
+        for (int i = 0; i < sayi; i++)
+        {
+            dropdown.options.Add(new Dropdown.OptionData(onek + (ilk + i)));
+        }
+        return dropdown;
     }
 }

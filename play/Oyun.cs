@@ -29,8 +29,14 @@ public static class Oyun
     {
         Host.Reset();
         Sahneler.Kaydet();
-        Host.LoadScene(sahne);
+        // The game always begins at start, which writes the first save and counts the levels.
+        Host.LoadScene("start");
         Kare();
+        if (sahne != "start")
+        {
+            Host.LoadScene(sahne);
+            Kare();
+        }
     }
 
     public static void Kare()
@@ -90,7 +96,17 @@ public static class Oyun
                 Kare();
                 return "";
             case "select":
-                go.GetComponent<Dropdown>().value = int.Parse(p[2]);
+                int secim;
+                if (p.Length < 3 || !int.TryParse(p[2], out secim))
+                {
+                    return "select NAME N: N is a whole number\n";
+                }
+                Dropdown dropdown = go.GetComponent<Dropdown>();
+                if (secim < 0 || secim >= dropdown.options.Count)
+                {
+                    return "no option " + secim + " on " + p[1] + ": it has 0.." + (dropdown.options.Count - 1) + "\n";
+                }
+                dropdown.value = secim;
                 Kare();
                 return "";
             case "type":
@@ -98,11 +114,21 @@ public static class Oyun
                 Kare();
                 return "";
             case "scroll":
-                go.GetComponent<ScrollRect>().verticalNormalizedPosition = float.Parse(p[2], CultureInfo.InvariantCulture);
+                float konum;
+                if (p.Length < 3 || !float.TryParse(p[2], NumberStyles.Float, CultureInfo.InvariantCulture, out konum))
+                {
+                    return "scroll NAME Y: Y is a number\n";
+                }
+                go.GetComponent<ScrollRect>().verticalNormalizedPosition = konum;
                 Kare();
                 return "";
             case "wait":
-                Bekle(float.Parse(p[1], CultureInfo.InvariantCulture));
+                float saniye;
+                if (p.Length < 2 || !float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out saniye))
+                {
+                    return "wait S: S is a number of seconds\n";
+                }
+                Bekle(saniye);
                 return "";
             case "show":
                 return Goster();

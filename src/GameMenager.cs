@@ -152,6 +152,7 @@ public class GameMenager : MonoBehaviour
 
     void OyunuBitir()
     {
+        GameManagerButons.isPause = false;
         if (kazandimi)
         {
             int ayakta = KatSay(kat_ekleme_noktasi);

@@ -128,6 +128,19 @@ namespace UnityEngine.UI
         {
         }
 
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+
+            public OptionData(string text)
+            {
+                this.text = text;
+            }
+        }
+
+        public List<OptionData> options = new List<OptionData>();
+
         [SerializeField] private int m_Value;
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -43,8 +44,8 @@ public class DenemeTests : OyunTesti
         Assert.Equal(1, Say("mermi3(Clone)"));
         Assert.True(Bul("kat5/taret/animasyon").GetComponent<Animator>().GetBool("ates"));
         GameObject ilk = Bul("mermi3(Clone)");
-        Oyun.Bekle(2f);
-        Assert.Equal(3, Say("mermi3(Clone)"));
+        Oyun.Bekle(1f);
+        Assert.Equal(2, Say("mermi3(Clone)"));
 
         // It dies on the enemy floor, well before its 7 s.
         Oyun.Bekle(4f);
@@ -87,6 +88,21 @@ public class DenemeTests : OyunTesti
         Assert.True(dm == null);
         Assert.Equal(90f, kat.GetComponent<kat_deneme>().live_strong);
         Assert.NotNull(kat.Find("mermi4_electric(Clone)"));
+    }
+
+    [Fact]
+    public void GucluDusmanMermileriOlenKatiGecipDenemeKatlarinaUlasmaz()
+    {
+        Oyun.Kur("start");
+        File.WriteAllText(Path.Combine(kayit, "Player.json"), "{\"KatSayisi\":1,\"Katlar\":[0],\"Silahlar\":[-1]}");
+        PlayerPrefs.SetInt("levelcpu", 10);
+        string hata = Cikti(() =>
+        {
+            Oyun.Kur("deneme");
+            Oyun.Bekle(20f);
+        }, true);
+        Assert.Null(Bul("kat-0/0"));
+        Assert.DoesNotContain("Exception", hata);
     }
 
     [Fact]

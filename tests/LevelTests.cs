@@ -410,6 +410,18 @@ public class LevelTests : OyunTesti
     }
 
     [Fact]
+    public void OyunBitinceKulelerDokunusuMagazayaTasimaz()
+    {
+        Kur();
+        IkiKatlaSaldir();
+        Assert.True(Bekle(() => Aktif("WinPanel"), 9f));
+        Komut("click GotoShop");
+        Oyun.Bekle(2f);
+        Assert.Equal("", Cikti(() => Komut("tap kat-0/0"), true));
+        Assert.True(Bul("kat-0/0/ana_aktif_bg").GetComponent<SpriteRenderer>().enabled);
+    }
+
+    [Fact]
     public void DuraklatOynatTekrarMagazaVeAnaSayfa()
     {
         Kur();

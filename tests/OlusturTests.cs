@@ -64,6 +64,20 @@ public class OlusturTests : OyunTesti
     }
 
     [Fact]
+    public void SecenekDisindakiSayiVeBozukKomutBirSatirYazipHicbirSeyiDegistirmez()
+    {
+        Ac();
+        Assert.Equal("no option 5 on itemsPanel/0/PanelTower/0: it has 0..4\n", Komut("select itemsPanel/0/PanelTower/0 5"));
+        Assert.StartsWith("no option", Komut("select itemsPanel/0/0 -1"));
+        Assert.Equal("select NAME N: N is a whole number\n", Komut("select itemsPanel/0/PanelWepon/0"));
+        Assert.Equal("scroll NAME Y: Y is a number\n", Komut("scroll itemsPanel abc"));
+        Assert.Equal("wait S: S is a number of seconds\n", Komut("wait x"));
+        Komut("click SaveLevels");
+        Assert.StartsWith("{\"Levels\":[{\"LevelNo\":0,\"KatSayisi\":0,\"Katlar\":[0,", Kayitli);
+        Assert.Equal("", Komut("select itemsPanel/0/PanelWepon/0 14"));
+    }
+
+    [Fact]
     public void EklenenSatirSonuncudanSonraNumaralanir()
     {
         Ac();
@@ -153,13 +167,5 @@ public class OlusturTests : OyunTesti
         Assert.Null(Bul("Levelekleme"));
         Assert.Null(Bul("itemsPanel"));
         Assert.NotNull(Bul("GameMenager").GetComponent<ShopMenager>());
-    }
-
-    [Fact]
-    public void KayitYokkenSatirYokHataYazilir()
-    {
-        string hata = Cikti(() => Oyun.Kur("olustur"), true);
-        Assert.Contains("LevelsData.json", hata);
-        Assert.Equal(0, Bul("itemsPanel").transform.childCount);
     }
 }
