@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Text;
 using System.Threading;
+using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -156,7 +157,7 @@ public static class Oyun
 
     public static string Goster()
     {
-        StringBuilder sb = new StringBuilder();
+        StringBuilder sb = new StringBuilder("language ").Append(LocalizationManager.CurrentLanguageCode).Append('\n');
         foreach (GameObject kok in Host.Roots)
         {
             Yaz(sb, kok.transform, 0);
@@ -172,6 +173,14 @@ public static class Oyun
             return;
         }
         sb.Append(' ', derinlik * 2).Append(go.name);
+        if (go.GetComponent<SpriteRenderer>() != null && !go.GetComponent<SpriteRenderer>().enabled)
+        {
+            sb.Append(" hidden");
+        }
+        if (go.GetComponent<AudioSource>() != null && go.GetComponent<AudioSource>().isPlaying && go.GetComponent<AudioSource>().loop)
+        {
+            sb.Append(" playing ").Append(go.GetComponent<AudioSource>().clip.name);
+        }
         if (go.GetComponent<TextMeshProUGUI>() != null)
         {
             sb.Append(" \"").Append(go.GetComponent<TextMeshProUGUI>().text).Append('"');

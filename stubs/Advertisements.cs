@@ -1,4 +1,5 @@
-// Stand-in for the Unity Ads service (old API): ready after Initialize with a game id.
+// Stand-in for the Unity Ads service (old API): ready after Initialize with a game id; a shown video
+// prints "ad: Unity Ads video" on standard output.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -44,6 +45,7 @@ namespace UnityEngine.Advertisements
                 return;
             }
             ready = false;
+            Console.WriteLine("ad: Unity Ads video");
             Action<ShowResult> callback = options != null ? options.resultCallback : null;
             if (callback != null)
             {

@@ -1,4 +1,5 @@
-// Stand-in for the Google Mobile Ads service (old plugin API): loads on an ad unit id, events on a later frame.
+// Stand-in for the Google Mobile Ads service (old plugin API): loads on an ad unit id, events on a later
+// frame; a shown ad prints "ad: rewarded video" or "ad: interstitial" on standard output.
 using System;
 using UnityEngine;
 
@@ -84,6 +85,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             loaded = false;
+            Console.WriteLine("ad: rewarded video");
             Host.NextFrame(() => OnAdRewarded?.Invoke(this, new Reward()));
             Host.NextFrame(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
@@ -122,6 +124,7 @@ namespace GoogleMobileAds.Api
                 return;
             }
             loaded = false;
+            Console.WriteLine("ad: interstitial");
             Host.NextFrame(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
     }

@@ -1,4 +1,6 @@
-// Stand-in for Unity's Animator, audio, sprites and textures, Rect and Color: state only, no rendering or sound.
+// Stand-in for Unity's Animator, audio, sprites and textures, Rect and Color: state only, no rendering;
+// a sound that doesn't loop is written to standard error as "sound: <clip name>".
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -42,9 +44,14 @@ namespace UnityEngine
             get { return playing; }
         }
 
+        // A clip that doesn't loop is heard once: it is written to standard error.
         public void Play()
         {
             playing = clip != null;
+            if (playing && !loop)
+            {
+                Console.Error.WriteLine("sound: " + clip.name);
+            }
         }
 
         public void Stop()

@@ -469,8 +469,9 @@ public class LevelTests : OyunTesti
         for (int i = 1; i <= 5; i++)
         {
             Assert.True(Bekle(() => Aktif("LoosePanel"), 1.2f));
-            Oyun.Bekle(1.1f);
+            string cikti = Cikti(() => Oyun.Bekle(1.1f));
             Assert.Equal(i % 5, ReklamStart.FullScrean_int);
+            Assert.Equal(i == 5 ? "ad: interstitial\n" : "", cikti);
             Komut("click RePlay");
         }
     }

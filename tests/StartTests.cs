@@ -135,7 +135,7 @@ public class StartTests : OyunTesti
     }
 
     [Fact]
-    public void DilOklariDonerek()
+    public void DilOklariDonerekSecerSecilenDilKalir()
     {
         Oyun.Kur("start");
         Komut("click SettingPanelOpen");
@@ -144,6 +144,8 @@ public class StartTests : OyunTesti
         Komut("click DilRightOk");
         Komut("click DilRightOk");
         Assert.Equal("tr", I2.Loc.LocalizationManager.CurrentLanguageCode);
+        Oyun.Kur("start");
+        Assert.StartsWith("language tr\n", Oyun.Goster());
     }
 
     [Fact]
