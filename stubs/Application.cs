@@ -1,4 +1,5 @@
-// Stand-in for Unity's Application and Debug: save folder from a setting, device actions printed.
+// Stand-in for Unity's Application and Debug: save folder from a setting, the network reachable only
+// through WWW_ORIGIN, device actions printed.
 using System;
 using System.IO;
 
@@ -7,7 +8,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -29,9 +29,15 @@ namespace UnityEngine
             }
         }
 
+        // Reachable only when WWW_ORIGIN points the downloads at a server of this machine.
         public static NetworkReachability internetReachability
         {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+            get
+            {
+                return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_ORIGIN"))
+                    ? NetworkReachability.NotReachable
+                    : NetworkReachability.ReachableViaLocalAreaNetwork;
+            }
         }
 
         public static void OpenURL(string url)

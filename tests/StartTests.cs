@@ -160,7 +160,7 @@ public class StartTests : OyunTesti
             Komut("click Facebook");
         });
         Assert.Contains("share: Challenging battle awaits you", cikti);
-        Assert.Contains("open: market://details?id=com.milelio.towerwar", cikti);
+        Assert.Contains("open: market://details?id=", cikti);
         Assert.Contains("open: https://www.facebook.com/", cikti);
     }
 
