@@ -26,7 +26,7 @@ public static class DenemeSahnesi
     {
         foreach (var m in Mermiler)
         {
-            Host.RegisterPrefab(m.yol, () => Mermi(m.yol, m.betik, m.etiket));
+            Host.RegisterPrefab(m.yol, () => SavasPrefabler.Mermi(m.yol, m.etiket, m.betik).gameObject);
         }
     }
 
@@ -61,7 +61,7 @@ public static class DenemeSahnesi
         {
             Oyun.Duzen = null;
             Transform hedef = GameObject.Find("kat-0").transform.GetChild(0);
-            GameObject dm = Mermi("DusmanMermi4", typeof(DusmanMermi4), "Mermi_Dusman");
+            GameObject dm = SavasPrefabler.Mermi("DusmanMermi4", "Mermi_Dusman", typeof(DusmanMermi4)).gameObject;
             dm.transform.position = new Vector3(0, hedef.position.y, 0);
             dm.transform.rotation = Quaternion.AngleAxis(180, Vector3.forward);
             dm.GetComponent<DusmanMermi4>().hedef = hedef;
@@ -69,16 +69,5 @@ public static class DenemeSahnesi
             Vector3 kat1 = eski.katlar[1].transform.position;
             UnityEngine.Object.Instantiate(Resources.Load("mermi2"), new Vector3(kat1.x - 3, kat1.y, 0), Quaternion.identity);
         };
-    }
-
-    static GameObject Mermi(string ad, Type betik, string etiket)
-    {
-        GameObject mermi = Nesne(ad);
-        mermi.tag = etiket;
-        mermi.AddComponent<Rigidbody2D>();
-        Carpan(mermi, 0.2f, 0.2f, true);
-        mermi.AddComponent<SpriteRenderer>();
-        mermi.AddComponent(betik);
-        return mermi;
     }
 }

@@ -14,8 +14,9 @@ using UnityEngine.UI;
 public static class Oyun
 {
     /// <summary>
-    /// Work the scene's own Unity parts would do each frame (the level list's layout in start);
-    /// each scene builder sets its own.
+    /// Work before each frame that no script of the scene does: the level list's layout in start,
+    /// and in deneme, once, the launch of the two bullets already in flight. Each scene builder
+    /// sets its own.
     /// </summary>
     public static Action Duzen;
 
@@ -77,6 +78,15 @@ public static class Oyun
         {
             return "";
         }
+        // select, scroll and wait end with a number, select's a whole one.
+        float sayi = 0;
+        if ((p[0] == "select" || p[0] == "scroll" || p[0] == "wait")
+            && (p.Length != (p[0] == "wait" ? 2 : 3)
+                || !float.TryParse(p[p.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out sayi)
+                || (p[0] == "select" && sayi != Math.Floor(sayi))))
+        {
+            return "bad number: " + satir.Trim() + "\n";
+        }
         GameObject go = p.Length > 1 && p[0] != "wait" ? Bul(p[1]) : null;
         if (go == null && p.Length > 1 && p[0] != "wait")
         {
@@ -97,17 +107,12 @@ public static class Oyun
                 Kare();
                 return "";
             case "select":
-                int secim;
-                if (p.Length < 3 || !int.TryParse(p[2], out secim))
-                {
-                    return "select NAME N: N is a whole number\n";
-                }
                 Dropdown dropdown = go.GetComponent<Dropdown>();
-                if (secim < 0 || secim >= dropdown.options.Count)
+                if (sayi < 0 || sayi >= dropdown.options.Count)
                 {
-                    return "no option " + secim + " on " + p[1] + ": it has 0.." + (dropdown.options.Count - 1) + "\n";
+                    return "no option " + sayi + " on " + p[1] + ": it has 0.." + (dropdown.options.Count - 1) + "\n";
                 }
-                dropdown.value = secim;
+                dropdown.value = (int)sayi;
                 Kare();
                 return "";
             case "type":
@@ -115,21 +120,11 @@ public static class Oyun
                 Kare();
                 return "";
             case "scroll":
-                float konum;
-                if (p.Length < 3 || !float.TryParse(p[2], NumberStyles.Float, CultureInfo.InvariantCulture, out konum))
-                {
-                    return "scroll NAME Y: Y is a number\n";
-                }
-                go.GetComponent<ScrollRect>().verticalNormalizedPosition = konum;
+                go.GetComponent<ScrollRect>().verticalNormalizedPosition = sayi;
                 Kare();
                 return "";
             case "wait":
-                float saniye;
-                if (p.Length < 2 || !float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out saniye))
-                {
-                    return "wait S: S is a number of seconds\n";
-                }
-                Bekle(saniye);
+                Bekle(sayi);
                 return "";
             case "show":
                 return Goster();

@@ -21,16 +21,8 @@ public static class Prefabler
 
     public static void Kaydet()
     {
-        for (int n = 0; n < Tablo.KatGucPara.GetLength(0); n++)
-        {
-            int seviye = n;
-            Host.RegisterPrefab("katlar/kat" + n, () => Kat(seviye));
-        }
-        for (int id = 0; id < BenSilahlari.Length; id++)
-        {
-            int silahId = id;
-            Host.RegisterPrefab("silahlar/silah" + id, () => Silah("silah" + silahId, BenSilahlari[silahId], Tablo.SilahHizGucPara[silahId, 0]));
-        }
+        Seri("katlar/kat", Tablo.KatGucPara.GetLength(0), Kat);
+        Seri("silahlar/silah", BenSilahlari.Length, id => Silah("silah" + id, BenSilahlari[id], Tablo.SilahHizGucPara[id, 0]));
     }
 
     /// <summary>

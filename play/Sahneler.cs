@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using static Yapi;
 
@@ -9,16 +10,13 @@ using static Yapi;
 public static class Sahneler
 {
     /// <summary>
-    /// Effect clips SoundManager.Cal plays by name; the hit effects play their own name.
+    /// Effect clips SoundManager.Cal plays by name, beside the hit effects' own names.
     /// </summary>
-    public static readonly string[] SesAdlari =
+    static readonly string[] SesAdlari =
     {
         "mermi0", "kristal", "mermi_alevtopu", "bumerang_mermi", "mermi_buyuktop", "buz_mermi",
         "elektrik_ic", "lazer_mermi", "mavitop", "mermi_mayintopu", "mor_mermi", "roket",
-        "mermi_testere", "yesil_mermi", "bonusbomba", "katpatlama",
-        "mermi0_patlama", "alevtopu_patlama", "bumerangmermi", "buyuktopmermi", "mermi_buz_patlama",
-        "mermi4_electric", "lasermermi", "mermi_mavi_top_patlama", "mormermi", "roket_patlama",
-        "testeremermi", "yesilmermi", "bonus_patlama"
+        "mermi_testere", "yesil_mermi", "bonusbomba", "katpatlama"
     };
 
     public static void Kaydet()
@@ -47,7 +45,7 @@ public static class Sahneler
         SoundManager sm = ses.AddComponent<SoundManager>();
         sm.background = new AudioClip("background");
         sm.sesler = new List<AudioClip>();
-        foreach (string ad in SesAdlari)
+        foreach (string ad in SesAdlari.Concat(SavasPrefabler.Patlamalar))
         {
             sm.sesler.Add(new AudioClip(ad));
         }
@@ -55,10 +53,7 @@ public static class Sahneler
         // Test ad ids; the ad stand-ins load for any non-empty id.
         ReklamStart reklam = Nesne("ReklamStart").AddComponent<ReklamStart>();
         reklam.Video_Android = "video-android";
-        reklam.Video_IOS = "video-ios";
         reklam.FullScrean_Android = "fullscrean-android";
-        reklam.FullScrean_IOS = "fullscrean-ios";
         reklam.unity_video_adroid = "unity-video-android";
-        reklam.unity_video_ios = "unity-video-ios";
     }
 }

@@ -60,7 +60,7 @@ public static class SavasPrefabler
     /// <summary>
     /// Hit effects dusman/patlama/&lt;name&gt;, each playing the sound of its own name.
     /// </summary>
-    static readonly string[] Patlamalar =
+    public static readonly string[] Patlamalar =
     {
         "mermi0_patlama", "alevtopu_patlama", "bumerangmermi", "buyuktopmermi", "mermi_buz_patlama",
         "mermi4_electric", "lasermermi", "mermi_mavi_top_patlama", "mormermi", "roket_patlama",
@@ -109,19 +109,11 @@ public static class SavasPrefabler
 
     public static void Kaydet()
     {
-        for (int n = 0; n < Tablo.KatGucPara.GetLength(0); n++)
-        {
-            int seviye = n;
-            Host.RegisterPrefab("dusman/katlar/kat" + n, () => Kat(seviye));
-        }
-        for (int id = 0; id < DusmanSilahlari.Length; id++)
-        {
-            int silahId = id;
-            Host.RegisterPrefab("dusman/silahlar/silah" + id, () => DusmanSilahi(silahId));
-        }
+        Seri("dusman/katlar/kat", Tablo.KatGucPara.GetLength(0), Kat);
+        Seri("dusman/silahlar/silah", DusmanSilahlari.Length, DusmanSilahi);
         foreach (var m in Mermiler)
         {
-            Host.RegisterPrefab(m.yol, () => Mermi(m.yol, m.silah, m.betik, m.ic));
+            Host.RegisterPrefab(m.yol, () => SilahMermisi(m.yol, m.silah, m.betik, m.ic));
         }
         foreach (string ad in Patlamalar)
         {
@@ -161,24 +153,33 @@ public static class SavasPrefabler
     }
 
     /// <summary>
-    /// Bullet root: tag, body, small trigger, sound source, script with the firing weapon's power.
+    /// Bullet root: tag, body, small trigger, sound source, sprite and script; returns the script.
     /// </summary>
-    static GameObject Mermi(string yol, int silah, Type betik, Type ic)
+    public static Component Mermi(string ad, string etiket, Type betik)
     {
-        GameObject mermi = Nesne(yol.Substring(yol.LastIndexOf('/') + 1));
-        mermi.tag = yol.StartsWith("dusman/") ? "Mermi_Dusman" : "Mermi";
+        GameObject mermi = Nesne(ad);
+        mermi.tag = etiket;
         mermi.AddComponent<Rigidbody2D>();
         Carpan(mermi, 0.2f, 0.2f, true);
         Ses(mermi);
         mermi.AddComponent<SpriteRenderer>();
-        Alan(mermi.AddComponent(betik), "power", Tablo.SilahHizGucPara[silah, 1]);
+        return mermi.AddComponent(betik);
+    }
+
+    /// <summary>
+    /// A weapon's bullet: the firing weapon's power, and the spinning inner child, if any.
+    /// </summary>
+    static GameObject SilahMermisi(string yol, int silah, Type betik, Type ic)
+    {
+        Component mermi = Mermi(yol.Substring(yol.LastIndexOf('/') + 1), yol.StartsWith("dusman/") ? "Mermi_Dusman" : "Mermi", betik);
+        Alan(mermi, "power", Tablo.SilahHizGucPara[silah, 1]);
         if (ic != null)
         {
-            GameObject icNesne = Nesne("ic", mermi);
+            GameObject icNesne = Nesne("ic", mermi.gameObject);
             Ses(icNesne);
             icNesne.AddComponent(ic);
         }
-        return mermi;
+        return mermi.gameObject;
     }
 
     static GameObject Gecici(string ad, float saniye)

@@ -94,9 +94,7 @@ public static class ShopSahnesi
         Buton(kanvas, sm.EditLevel);
         Buton(kanvas, sm.ResetKAyit);
 
-        sm.PanelLoading = Nesne("PanelLoading", kanvas);
-        sm.loadingSilahAnim = Animasyon("loadingSilahAnim", sm.PanelLoading);
-        sm.loadingMermiAnim = Animasyon("loadingMermiAnim", sm.PanelLoading);
+        (sm.PanelLoading, sm.loadingSilahAnim, sm.loadingMermiAnim) = Yukleme(kanvas);
 
         sm.PanelParaYetersiz = Nesne("PanelParaYetersiz", kanvas, 0, 0, false);
         sm.PanelMaxKat = Nesne("PanelMaxKat", kanvas, 0, 0, false);

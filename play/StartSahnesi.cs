@@ -55,9 +55,7 @@ public static class StartSahnesi
         sm.towerAnim = Animasyon("towerAnim", kanvas);
         sm.centerAnim = Animasyon("centerAnim", kanvas);
         sm.leftAnim = Animasyon("leftAnim", kanvas);
-        sm.PanelLoading = Nesne("PanelLoading", kanvas);
-        sm.loadingSilahAnim = Animasyon("loadingSilahAnim", sm.PanelLoading);
-        sm.loadingMermiAnim = Animasyon("loadingMermiAnim", sm.PanelLoading);
+        (sm.PanelLoading, sm.loadingSilahAnim, sm.loadingMermiAnim) = Yukleme(kanvas);
         Buton(kanvas, sm.GotoShop);
 
         sm.PanelSetting = Nesne("PanelSetting", kanvas);

@@ -10,6 +10,18 @@ using UnityEngine.UI;
 /// </summary>
 public static class Yapi
 {
+    /// <summary>
+    /// Registers the prefabs onek0 .. onek(sayi - 1), prefab n built by yap(n).
+    /// </summary>
+    public static void Seri(string onek, int sayi, Func<int, GameObject> yap)
+    {
+        for (int n = 0; n < sayi; n++)
+        {
+            int i = n;
+            Host.RegisterPrefab(onek + i, () => yap(i));
+        }
+    }
+
     public static GameObject Nesne(string ad, GameObject ust = null, float x = 0, float y = 0, bool aktif = true)
     {
         GameObject go = new GameObject(ad);
@@ -61,7 +73,16 @@ public static class Yapi
         return go;
     }
 
-    public static AudioSource Ses(GameObject go, string klip = null)
+    /// <summary>
+    /// The loading panel of start and shop, with its weapon and bullet animators.
+    /// </summary>
+    public static (GameObject panel, GameObject silah, GameObject mermi) Yukleme(GameObject kanvas)
+    {
+        GameObject panel = Nesne("PanelLoading", kanvas);
+        return (panel, Animasyon("loadingSilahAnim", panel), Animasyon("loadingMermiAnim", panel));
+    }
+
+        public static AudioSource Ses(GameObject go, string klip = null)
     {
         AudioSource kaynak = go.AddComponent<AudioSource>();
         if (klip != null)

@@ -375,6 +375,21 @@ public class LevelTests : OyunTesti
     }
 
     [Fact]
+    public void YarisindanAzKatAyaktaykenKazanmakTekYildiz()
+    {
+        Kur(new[] { 0, 0, 0 }, new[] { 0, -1, -1 });
+        Bul("kat-1/0").GetComponent<kat_deneme>().live_strong = 0;
+        Bul("kat-2/0").GetComponent<kat_deneme>().live_strong = 0;
+        Bul("dusman-kat-0/0").GetComponent<dusman_kat_deneme>().live_strong = 10;
+        Komut("tap kat-0");
+        Komut("tap dusman-kat-0");
+        Assert.True(Bekle(() => Aktif("WinPanel"), 4f));
+        Oyun.Bekle(3.1f);
+        Assert.True(Aktif("star1"));
+        Assert.False(Aktif("star2"));
+    }
+
+    [Fact]
     public void SonLeveldenSonraDevamiGelecekPaneli()
     {
         Kur(null, null, new[] { 0 }, new[] { 0 }, 10);

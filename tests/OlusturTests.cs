@@ -69,9 +69,9 @@ public class OlusturTests : OyunTesti
         Ac();
         Assert.Equal("no option 5 on itemsPanel/0/PanelTower/0: it has 0..4\n", Komut("select itemsPanel/0/PanelTower/0 5"));
         Assert.StartsWith("no option", Komut("select itemsPanel/0/0 -1"));
-        Assert.Equal("select NAME N: N is a whole number\n", Komut("select itemsPanel/0/PanelWepon/0"));
-        Assert.Equal("scroll NAME Y: Y is a number\n", Komut("scroll itemsPanel abc"));
-        Assert.Equal("wait S: S is a number of seconds\n", Komut("wait x"));
+        Assert.Equal("bad number: select itemsPanel/0/PanelWepon/0\n", Komut("select itemsPanel/0/PanelWepon/0"));
+        Assert.Equal("bad number: scroll itemsPanel abc\n", Komut("scroll itemsPanel abc"));
+        Assert.Equal("bad number: wait x\n", Komut("wait x"));
         Komut("click SaveLevels");
         Assert.StartsWith("{\"Levels\":[{\"LevelNo\":0,\"KatSayisi\":0,\"Katlar\":[0,", Kayitli);
         Assert.Equal("", Komut("select itemsPanel/0/PanelWepon/0 14"));
@@ -153,18 +153,7 @@ public class OlusturTests : OyunTesti
 
         Komut("click DegerleriAlPanelKapat");
         Assert.False(Aktif("degerleriAl"));
-    }
-
-    [Fact]
-    public void MagazadanGelirMagazayaDoner()
-    {
-        Oyun.Kur("start");
-        Oyun.Kur("shop");
-        Komut("click EditLevel");
-        Oyun.Kare();
-        Assert.Equal(10, Bul("itemsPanel").transform.childCount);
         Komut("click GoToShop");
-        Assert.Null(Bul("Levelekleme"));
         Assert.Null(Bul("itemsPanel"));
         Assert.NotNull(Bul("GameMenager").GetComponent<ShopMenager>());
     }

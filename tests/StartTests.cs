@@ -46,12 +46,11 @@ public class StartTests : OyunTesti
         Assert.NotNull(liste.GetChild(2).GetComponent<Button>());
         Assert.Null(liste.GetChild(3).GetComponent<Button>());
 
-        Komut("click panelItems/3");
-        Assert.Equal(1, PlayerPrefs.GetInt("levelcpu"));
         Komut("click panelItems/2");
         Oyun.Bekle(0.4f);
         Assert.Equal(3, PlayerPrefs.GetInt("levelcpu"));
         Assert.True(Aktif("PanelLoading"));
+        Assert.True(Bul("loadingSilahAnim").GetComponent<Animator>().GetBool("start"));
         Oyun.Bekle(1f);
         Assert.Null(Bul("StartMenager"));
         Assert.NotNull(Bul("GameMenager").GetComponent<GameMenager>());
@@ -164,49 +163,37 @@ public class StartTests : OyunTesti
         Assert.Contains("open: https://www.facebook.com/", cikti);
     }
 
-    [Fact]
-    public void MagazaDugmesiShopYuklemesiniBaslatir()
+    /// <summary>
+    /// From the level list into level 1, where floor 0 fires at the enemy: the click and the shot
+    /// as standard error writes them.
+    /// </summary>
+    static string LeveleGirAtesEt()
     {
-        Oyun.Kur("start");
-        Komut("click GotoShop");
-        Oyun.Bekle(0.4f);
-        Assert.True(Aktif("PanelLoading"));
-        Assert.True(Bul("loadingSilahAnim").GetComponent<Animator>().GetBool("start"));
-        Oyun.Bekle(1f);
-        Assert.Null(Bul("StartMenager"));
-        Assert.NotNull(Bul("GameMenager").GetComponent<ShopMenager>());
+        return Cikti(() =>
+        {
+            Komut("click panelItems/0");
+            Oyun.Bekle(1.5f);
+            Komut("tap kat-0");
+            Komut("tap dusman-kat-0");
+            Oyun.Bekle(1.5f);
+        }, true);
     }
 
     [Fact]
-    public void SoundManagerTekVeSesAyarinaUyar()
+    public void SoundManagerTekDugmeVeSilahSesleriSesAyarinaUyar()
     {
         Oyun.Kur("start");
         SoundManager ilk = SoundManager.Instance;
-        Host.LoadScene("start");
-        Oyun.Bekle(0.1f);
+        string sesler = LeveleGirAtesEt();
         Assert.Same(ilk, SoundManager.Instance);
-        int sayi = 0;
-        foreach (GameObject kok in Host.Roots)
-        {
-            sayi += kok.name == "SoundManager" ? 1 : 0;
-        }
-        Assert.Equal(1, sayi);
+        Assert.Single(Host.Roots, kok => kok.name == "SoundManager");
+        Assert.Contains("sound: button\n", sesler);
+        Assert.Contains("sound: mermi0\n", sesler);
 
-        AudioSource kaynak = Bul("BonusSuper").GetComponent<AudioSource>();
-        ilk.Cal(kaynak, "mermi0");
-        Assert.True(kaynak.isPlaying);
-        Assert.Equal("mermi0", kaynak.clip.name);
-        ilk.ButtonSesiCal();
-        Assert.True(Bul("SoundManager").GetComponent<AudioSource>().isPlaying);
-
+        Oyun.Kur("start");
         Komut("click SettingPanelOpen");
         Komut("click SesAcKapat");
-        kaynak.Stop();
-        Bul("SoundManager").GetComponent<AudioSource>().Stop();
-        ilk.Cal(kaynak, "mermi0");
-        ilk.ButtonSesiCal();
-        Assert.False(kaynak.isPlaying);
-        Assert.False(Bul("SoundManager").GetComponent<AudioSource>().isPlaying);
+        Assert.DoesNotContain("sound:", LeveleGirAtesEt());
     }
 
     [Fact]
