@@ -41,7 +41,7 @@ namespace UnityEngine
         {
             if (!(owner.gameObject is null) && !owner.gameObject.activeInHierarchy)
             {
-                Console.Error.WriteLine("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Console.Error.WriteLine("no coroutine started: '" + owner.name + "' is not active");
                 return null;
             }
             Coroutine co = new Coroutine { owner = owner };

@@ -1,4 +1,4 @@
-// The host's control of the stand-in engine: object registry, scenes, prefabs, the frame loop and messages.
+// The host's control of the stand-in engine (object registry, scenes, prefabs, the frame loop, messages) and the stand-in for Unity's Time.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -94,7 +94,7 @@ namespace UnityEngine
         {
             if (!scenes.TryGetValue(name, out Action build))
             {
-                Console.Error.WriteLine("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                NoSuchScene(name);
                 return;
             }
             foreach (GameObject root in Roots)
@@ -325,11 +325,16 @@ namespace UnityEngine
             return built;
         }
 
+        static void NoSuchScene(string name)
+        {
+            Console.Error.WriteLine("no scene named '" + name + "' is registered with the host");
+        }
+
         internal static void RequestScene(string name)
         {
             if (!scenes.ContainsKey(name))
             {
-                Console.Error.WriteLine("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                NoSuchScene(name);
                 return;
             }
             pendingScene = name;
@@ -339,7 +344,7 @@ namespace UnityEngine
         {
             if (!scenes.ContainsKey(name))
             {
-                Console.Error.WriteLine("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                NoSuchScene(name);
                 return null;
             }
             AsyncOperation op = new AsyncOperation { scene = name, frame = frameCount };
@@ -460,7 +465,7 @@ namespace UnityEngine
             MethodInfo method = Message(mb.GetType(), methodName);
             if (method == null || method.GetParameters().Length != 0)
             {
-                Console.Error.WriteLine("Trying to Invoke method: " + mb.GetType().Name + "." + methodName + " couldn't be called.");
+                Console.Error.WriteLine("Invoke: " + mb.GetType().Name + " has no method " + methodName + " without parameters");
                 return;
             }
             invokes.Add(new Invocation { owner = mb, method = method, due = time + delay, frame = frameCount });
@@ -509,7 +514,7 @@ namespace UnityEngine
             }
             else if (o is Transform)
             {
-                Console.Error.WriteLine("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                Console.Error.WriteLine("a Transform is not destroyed on its own; destroy its GameObject");
             }
             else
             {

@@ -15,7 +15,7 @@ namespace UnityEngine
         {
             if (original == null)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate was given null");
             }
             GameObject source = original as GameObject;
             if (source is null && original is Component component)
