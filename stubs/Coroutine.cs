@@ -1,15 +1,11 @@
-// Stand-in for Unity's coroutines: YieldInstruction, Coroutine, WaitForSeconds, stepped by the host each frame.
+// Stand-in for Unity's coroutines: Coroutine and WaitForSeconds, stepped by the host each frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -23,7 +19,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 

@@ -12,10 +12,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -93,7 +89,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        internal T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
             if (includeInactive || activeInHierarchy)

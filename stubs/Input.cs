@@ -12,8 +12,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position;
+        internal Vector2 position;
         public TouchPhase phase;
     }
 

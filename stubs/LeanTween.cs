@@ -14,7 +14,7 @@ public enum LeanTweenType
 public class LTBezierPath
 {
     // In LeanTween's order: start, control near the end, control near the start, end.
-    public Vector3[] pts;
+    internal Vector3[] pts;
 
     public LTBezierPath(Vector3[] pts)
     {

@@ -20,7 +20,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         internal override string GetName()
@@ -53,7 +52,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        internal bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour

@@ -14,7 +14,7 @@ namespace UnityEngine
         public string name
         {
             get { return GetName(); }
-            set { SetName(value); }
+            internal set { SetName(value); }
         }
 
         internal virtual string GetName()
@@ -64,11 +64,6 @@ namespace UnityEngine
             return id;
         }
 
-        public override string ToString()
-        {
-            return destroyed ? "null" : name + " (" + GetType().FullName + ")";
-        }
-
         // Acts at the end of the frame, on the whole subtree of a GameObject.
         public static void Destroy(Object obj)
         {
@@ -108,18 +103,15 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
+    internal sealed class SerializeField : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
+        internal Vector2 offset;
 
         // World box from position and lossy scale; rotation is ignored.
         internal virtual void Box(out Vector2 min, out Vector2 max)
@@ -51,8 +51,8 @@ namespace UnityEngine
             Vector3 s = transform.lossyScale;
             Vector2 center = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
             Vector2 half = new Vector2(Mathf.Abs(size.x * s.x) / 2, Mathf.Abs(size.y * s.y) / 2);
-            min = center - half;
-            max = center + half;
+            min = new Vector2(center.x - half.x, center.y - half.y);
+            max = new Vector2(center.x + half.x, center.y + half.y);
         }
     }
 
@@ -63,11 +63,6 @@ namespace UnityEngine
         internal RaycastHit2D(Collider2D hitCollider)
         {
             this.hitCollider = hitCollider;
-        }
-
-        public Collider2D collider
-        {
-            get { return hitCollider; }
         }
 
         public Transform transform

@@ -35,7 +35,7 @@ namespace UnityEngine
     {
         readonly string content;
 
-        public TextAsset(string text)
+        internal TextAsset(string text)
         {
             content = text;
         }

@@ -16,13 +16,13 @@ namespace UnityEngine
         {
         }
 
-        public Vector3 localPosition
+        internal Vector3 localPosition
         {
             get { return localPositionValue; }
             set { localPositionValue = value; }
         }
 
-        public Quaternion localRotation
+        internal Quaternion localRotation
         {
             get { return localRotationValue; }
             set { localRotationValue = value; }
@@ -37,7 +37,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return localRotationValue.eulerAngles; }
-            set { localRotationValue = Quaternion.Euler(value); }
         }
 
         public Vector3 position
@@ -48,19 +47,19 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return parentValue is null ? localRotationValue : parentValue.rotation * localRotationValue; }
-            set { localRotationValue = parentValue is null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
+            get { return parentValue is null ? localRotationValue : Quaternion.Product(parentValue.rotation, localRotationValue); }
+            set { localRotationValue = parentValue is null ? value : Quaternion.Product(Quaternion.Inverse(parentValue.rotation), value); }
         }
 
         // World scale, ignoring rotation between the levels.
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return parentValue is null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue); }
         }
 
         public Vector3 right
         {
-            get { return rotation * Vector3.right; }
+            get { return Quaternion.Rotate(rotation, Vector3.right); }
         }
 
         public Transform parent
@@ -75,7 +74,7 @@ namespace UnityEngine
         }
 
         // The child goes last among its new siblings; worldPositionStays keeps its world pose.
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        internal void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
@@ -99,7 +98,7 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            localRotationValue = localRotationValue * Quaternion.Euler(xAngle, yAngle, zAngle);
+            localRotationValue = Quaternion.Product(localRotationValue, Quaternion.Euler(xAngle, yAngle, zAngle));
         }
 
         public int childCount
@@ -143,14 +142,14 @@ namespace UnityEngine
 
         internal Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 local = localPositionValue + localRotationValue * Vector3.Scale(localScaleValue, p);
+            Vector3 local = localPositionValue + Quaternion.Rotate(localRotationValue, Vector3.Scale(localScaleValue, p));
             return parentValue is null ? local : parentValue.TransformPoint(local);
         }
 
         internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 local = parentValue is null ? p : parentValue.InverseTransformPoint(p);
-            return Divide(Quaternion.Inverse(localRotationValue) * (local - localPositionValue), localScaleValue);
+            return Divide(Quaternion.Rotate(Quaternion.Inverse(localRotationValue), local - localPositionValue), localScaleValue);
         }
 
         static Vector3 Divide(Vector3 a, Vector3 b)

@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
@@ -48,12 +43,7 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
-        public void Invoke(T0 arg0)
+        internal void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in listeners.ToArray())
             {
@@ -128,14 +118,12 @@ namespace UnityEngine.UI
         {
         }
 
+        // Only the number of options is used; the text is not kept.
         [Serializable]
         public class OptionData
         {
-            public string text;
-
             public OptionData(string text)
             {
-                this.text = text;
             }
         }
 

@@ -46,7 +46,7 @@ namespace UnityEngine
             return string.IsNullOrEmpty(origin) ? url : origin.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
 
-        public bool isDone
+        internal bool isDone
         {
             get { return done; }
         }
