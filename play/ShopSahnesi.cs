@@ -38,11 +38,10 @@ public static class ShopSahnesi
         }
 
         sm.upPanelAnim = Animasyon("upPanelAnim", kanvas);
-        sm.genelParaText = Yazi("genelParaText", sm.upPanelAnim);
-        sm.BonusKorumaText = Yazi("BonusKorumaText", sm.upPanelAnim);
-        sm.BonusIksirText = Yazi("BonusIksirText", sm.upPanelAnim);
-        sm.BonusDondurmaText = Yazi("BonusDondurmaText", sm.upPanelAnim);
-        sm.BonusBombaText = Yazi("BonusBombaText", sm.upPanelAnim);
+        foreach (string ad in new[] { "genelParaText", "BonusKorumaText", "BonusIksirText", "BonusDondurmaText", "BonusBombaText" })
+        {
+            Alan(sm, ad, Yazi(ad, sm.upPanelAnim));
+        }
         Buton(sm.upPanelAnim, sm.GotoHome);
         Buton(sm.upPanelAnim, sm.OpenSatis);
 

@@ -64,10 +64,10 @@ public static class StartSahnesi
         paylas.shareButton = Buton(sm.PanelSetting, paylas.ShareText).GetComponent<Button>();
         Buton(sm.PanelSetting, paylas.ReteUs);
         Buton(sm.PanelSetting, paylas.Facebook);
-        sm.sesOn = Resim("sesOn", sm.PanelSetting);
-        sm.sesOff = Resim("sesOff", sm.PanelSetting);
-        sm.muzikOn = Resim("muzikOn", sm.PanelSetting);
-        sm.muzikOff = Resim("muzikOff", sm.PanelSetting);
+        foreach (string ad in new[] { "sesOn", "sesOff", "muzikOn", "muzikOff" })
+        {
+            Alan(sm, ad, Resim(ad, sm.PanelSetting));
+        }
         Buton(sm.PanelSetting, sm.SesAcKapat);
         Buton(sm.PanelSetting, sm.MuzikAcKapat);
         Buton(sm.PanelSetting, sm.PanelSetting.GetComponent<DilAyarları>().DilLeftOk);
