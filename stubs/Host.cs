@@ -356,7 +356,7 @@ namespace UnityEngine
 
         static bool Live(MonoBehaviour mb)
         {
-            return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+            return !mb.destroyed && mb.gameObject.activeInHierarchy;
         }
 
         static void SendAll(string message)

@@ -69,7 +69,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        // The first active, enabled Camera on an object tagged MainCamera.
+        // The first Camera on an active object tagged MainCamera.
         public static Camera main
         {
             get
@@ -79,7 +79,7 @@ namespace UnityEngine
                     if (go.tag == "MainCamera" && go.activeInHierarchy)
                     {
                         Camera camera = go.GetComponent<Camera>();
-                        if (camera != null && camera.enabled)
+                        if (camera != null)
                         {
                             return camera;
                         }

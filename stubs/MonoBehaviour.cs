@@ -52,7 +52,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour

@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        internal Vector2 offset;
 
         // World box from position and lossy scale; rotation is ignored.
         internal virtual void Box(out Vector2 min, out Vector2 max)
@@ -37,7 +36,7 @@ namespace UnityEngine
 
         internal bool Live
         {
-            get { return !destroyed && enabled && gameObject.activeInHierarchy; }
+            get { return !destroyed && gameObject.activeInHierarchy; }
         }
     }
 
@@ -49,7 +48,7 @@ namespace UnityEngine
         {
             Vector3 p = transform.position;
             Vector3 s = transform.lossyScale;
-            Vector2 center = new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
+            Vector2 center = new Vector2(p.x, p.y);
             Vector2 half = new Vector2(Mathf.Abs(size.x * s.x) / 2, Mathf.Abs(size.y * s.y) / 2);
             min = new Vector2(center.x - half.x, center.y - half.y);
             max = new Vector2(center.x + half.x, center.y + half.y);
