@@ -16,7 +16,6 @@ public class OlusturTests : OyunTesti
     /// </summary>
     static void Ac()
     {
-        Oyun.Kur("start");
         Oyun.Kur("olustur");
         // The rows made in Levelekleme's Start get their own Start (DrapDoun's listener) a frame later.
         Oyun.Kare();
