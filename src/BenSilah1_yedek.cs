@@ -32,8 +32,8 @@ public class BenSilah1_yedek : MonoBehaviour
     {
         HedefSec();
 
-        // The firing loop starts only when a target exists; child 0 is the barrel that turns.
-        if (myGm.Count > 0 && SecilenKule != null)
+        // The firing loop starts once, with the first target; child 0 is the barrel that turns.
+        if (myGm.Count > 0 && SecilenKule != null && silah == null)
         {
             silah = gameObject.transform.GetChild(0).gameObject;
             StartCoroutine(AtesTekrarDeneme());
@@ -78,7 +78,7 @@ public class BenSilah1_yedek : MonoBehaviour
         // this once the loop has found no floors.
         if(SecilenKule==null && hedefvarmi == true)
         {
-            HedefSec();
+            Dusmana_Don();
         }
         
     }

@@ -181,8 +181,6 @@ public class Game_Maneger : MonoBehaviour
 
     void Dusmana_Don(GameObject go)
     {
-        // Tapping an enemy before any tower is selected leaves son_secilen_kule null, and reading
-        // its name then throws.
         if (go.tag == "Dusman")
         {
             if (secili_kule_varmi)
@@ -199,7 +197,7 @@ public class Game_Maneger : MonoBehaviour
             Bg_Pasif_Et();
 
             // Floor names decide which slot gets locked on, so renaming them breaks the lock.
-            string kulemiz = son_secilen_kule.gameObject.name;
+            string kulemiz = son_secilen_kule != null ? son_secilen_kule.gameObject.name : null;
             if (kulemiz == "kat_Zemin")
             {
                 kuleler_ates_bool[0] = true;

@@ -33,6 +33,8 @@ public class DenemeTests : OyunTesti
     public void GameManegerKatiSecilirDusmanaDonupHerSaniyeAtesEder()
     {
         Kur();
+        // An enemy tapped before any floor locks nothing.
+        Assert.DoesNotContain("Exception", Cikti(() => Komut("tap dusman-kat-0/0"), true));
         Komut("tap kat5");
         Assert.True(Aktif("kat5/secim"));
         Komut("tap dusman-kat-0/0");
@@ -72,6 +74,27 @@ public class DenemeTests : OyunTesti
         Transform yeni = agiz.GetChild(agiz.childCount - 1).GetComponent<BenMermi0>().hedef;
         Assert.NotNull(yeni);
         Assert.NotEqual(hedef, yeni);
+    }
+
+    [Fact]
+    public void YedekTaretBasladigindaDusmanKatiYoksaGelenIlkKataAtesEder()
+    {
+        Oyun.Kur("start");
+        PlayerPrefs.SetInt("levelcpu", 2);
+        Host.Reset();
+        Sahneler.Kaydet();
+        Host.LoadScene("deneme");
+        GameMenager gm = Bul("GameMenager").GetComponent<GameMenager>();
+        GameObject[] katlar = gm.dusman_kat_ekleme_noktasi;
+        gm.dusman_kat_ekleme_noktasi = new GameObject[0];
+        string hata = Cikti(() =>
+        {
+            Oyun.Kare();
+            gm.dusman_kat_ekleme_noktasi = katlar;
+            Oyun.Bekle(1.1f);
+        }, true);
+        Assert.DoesNotContain("Exception", hata);
+        Assert.Equal(1, Bul("BenSilah1_yedek/namlu/agiz").transform.childCount);
     }
 
     [Fact]
