@@ -94,10 +94,9 @@ public class BenSilahMor : MonoBehaviour
                     HedefKulereTiklandimi();
 
                 }
-                else if (touch.phase == TouchPhase.Stationary)
+                else if (touch.phase == TouchPhase.Moved)
                 {
-                    // Holding a finger still on this tower selects it, so an enemy can be picked
-                    // without a fresh tap.
+                    // Dragging over this tower selects it, so the same drag can go on to an enemy.
                     RaykestBul();
                     ParmakDolasiyor();
 

@@ -94,9 +94,9 @@ public class BenSilahYesiliksir : MonoBehaviour
                     HedefKulereTiklandimi();
 
                 }
-                else if (touch.phase == TouchPhase.Stationary)
+                else if (touch.phase == TouchPhase.Moved)
                 {
-                    // Holding a finger still on this tower selects it.
+                    // Dragging over this tower selects it, so the same drag can go on to an enemy.
                     RaykestBul();
                     ParmakDolasiyor();
 

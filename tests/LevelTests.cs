@@ -132,6 +132,13 @@ public class LevelTests : OyunTesti
                 (string mermi, string patlama, bool sallar) = BenMermileri[id];
                 Komut("tap kat-0");
                 Assert.True(Bul("kat-0/0/ana_aktif_bg").GetComponent<SpriteRenderer>().enabled);
+                // A second tap, the finger then held still, deselects it.
+                Host.SetTouch(Bul("kat-0").transform.position, TouchPhase.Began);
+                Oyun.Kare();
+                Host.SetTouch(Bul("kat-0").transform.position, TouchPhase.Stationary);
+                Oyun.Kare();
+                Assert.False(Bul("kat-0/0/ana_aktif_bg").GetComponent<SpriteRenderer>().enabled);
+                Komut("tap kat-0");
                 Komut("tap dusman-kat-1");
                 Assert.False(Bul("kat-0/0/ana_aktif_bg").GetComponent<SpriteRenderer>().enabled);
 
