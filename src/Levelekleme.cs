@@ -37,8 +37,9 @@ public class Levelekleme : MonoBehaviour
         }
 
 
-        // Throws if LevelsData.json does not yet exist under persistentDataPath.
-        string dataAsJson = File.ReadAllText(Path.Combine(Application.persistentDataPath, "LevelsData.json"));
+        // Until LevelsData.json is saved under persistentDataPath, the bundled levels are shown.
+        string yol = Path.Combine(Application.persistentDataPath, "LevelsData.json");
+        string dataAsJson = File.Exists(yol) ? File.ReadAllText(yol) : Resources.Load<TextAsset>("json/LevelsData").text;
 
         levelData = JsonUtility.FromJson<LevelDataList>(dataAsJson);
 
@@ -107,12 +108,16 @@ public class Levelekleme : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes whatever text is in the input field without parsing, then reloads the panel from the
-    /// file.
+    /// Writes the text in the input field when it reads as a level list, then reloads the panel
+    /// from the file; other text is not saved.
     /// </summary>
     public void SaveLevelsFromTextInput()
     {
         string v_veri = degerleriAlText.GetComponent<TMP_InputField>().text;
+        if (JsonUtility.FromJson<LevelDataList>(v_veri)?.Levels == null)
+        {
+            return;
+        }
 
         SaveLevelsData(v_veri);
         JsonYukle();

@@ -46,6 +46,11 @@ public class OlusturTests : OyunTesti
         Assert.True(Aktif("itemsPanel/9/PanelWepon/5"));
         Assert.False(Aktif("sevedText"));
         Assert.False(Aktif("degerleriAl"));
+
+        // Before the levels are ever saved, the editor shows the bundled ones.
+        File.Delete(Path.Combine(kayit, "LevelsData.json"));
+        Ac();
+        Assert.Equal(10, Bul("itemsPanel").transform.childCount);
     }
 
     [Fact]
@@ -137,6 +142,17 @@ public class OlusturTests : OyunTesti
         string metin = Bul("degerleriAlText").GetComponent<TMP_InputField>().text;
         Assert.StartsWith("{\"Levels\":[{\"LevelNo\":0,\"KatSayisi\":0,\"Katlar\":[0,-1,-1,-1,-1,-1],\"Silahlar\":[9,-1,-1,-1,-1,-1]}", metin);
         Assert.Equal(10, JsonUtility.FromJson<LevelDataList>(metin).Levels.Count);
+
+        // Text that is not a level list is not saved: the file and the rows stay.
+        string eski = Kayitli;
+        foreach (string bozuk in new[] { "{\"Levels\":[", "{}" })
+        {
+            Komut("type degerleriAlText " + bozuk);
+            Cikti(() => Komut("click SaveLevelsFromTextInput"), true);
+            Assert.Equal(eski, Kayitli);
+            Assert.Equal(10, Bul("itemsPanel").transform.childCount);
+            Assert.False(Aktif("sevedText"));
+        }
 
         string yeni = "{\"Levels\":[{\"KatSayisi\":2,\"Katlar\":[4,3,2,-1,-1,-1],\"Silahlar\":[13,12,11,-1,-1,-1]},"
             + "{\"KatSayisi\":0,\"Katlar\":[1,-1,-1,-1,-1,-1],\"Silahlar\":[6,-1,-1,-1,-1,-1]}]}";
