@@ -243,7 +243,19 @@ public class ShopMenager : MonoBehaviour
         PlayerPrefs.SetFloat("dondurma",3);
         PlayerPrefs.SetFloat("bomba",3);
         
+        // The shown floors make way for the reset tower, and no floor stays selected.
+        foreach (GameObject nokta in kat_ekleme_noktasi)
+        {
+            foreach (Transform kat in nokta.transform)
+            {
+                Destroy(kat.gameObject);
+            }
+        }
+        kuleSecildimi = false;
         PlayerOku();
+        ParaGoster();
+        BonusGoster();
+        SonrakiKatFiyat();
     }
 
     private void PlayerKaydet()

@@ -270,7 +270,8 @@ public class ShopTests : OyunTesti
     {
         Oyun.Kur("start");
         PlayerPrefs.SetFloat("bomba", 0);
-        Ac(5, new[] { 3, -1, -1, -1, -1, -1 }, new[] { 9, -1, -1, -1, -1, -1 });
+        Ac(5, new[] { 3, 0, 0, -1, -1, -1 }, new[] { 9, -1, -1, -1, -1, -1 });
+        Komut("tap kat-2/0");
         Komut("click ResetKAyit");
         PlayerModel pm = Oyuncu();
         Assert.Equal(2, pm.KatSayisi);
@@ -278,6 +279,19 @@ public class ShopTests : OyunTesti
         Assert.Equal(new[] { 0, 0, -1, -1, -1, -1 }, pm.Silahlar);
         Assert.Equal(2000f, PlayerPrefs.GetFloat("para"));
         Assert.Equal(3f, PlayerPrefs.GetFloat("bomba"));
+
+        // The shop shows the reset tower, coins and bonuses, and the next buy is charged from them.
+        Assert.Equal(1, Bul("kat-0").transform.childCount);
+        Assert.Equal(100f, Bul("kat-0/0").GetComponent<kat_deneme>().live_strong);
+        Assert.Equal(0, Bul("kat-2").transform.childCount);
+        Assert.Equal("2000", Yazi("genelParaText"));
+        Assert.Equal("3", Yazi("BonusBombaText"));
+        Assert.Equal("600", Yazi("katEkleParaText"));
+        Assert.DoesNotContain("Exception", Cikti(() => Komut("click KatYukselt"), true));
+        Assert.Equal(new[] { 0, 0, -1, -1, -1, -1 }, Oyuncu().Katlar);
+        Komut("click KatEkle");
+        Assert.Equal(1400f, PlayerPrefs.GetFloat("para"));
+        Assert.Equal(1, Bul("kat-2").transform.childCount);
     }
 
     [Fact]
