@@ -12,11 +12,10 @@ public class Mermi2 : MonoBehaviour
         Invoke("KendiniYoket", 7);
     }
 
-    // Update is called once per frame
-    void Update()
+    void FixedUpdate()
     {
-        // Multiplying a velocity by deltaTime makes the speed depend on frame rate: at 60 fps it
-        // is about 8.3 units per second.
+        // In FixedUpdate deltaTime is the fixed step, so the speed is steady: 500 * 0.02 gives
+        // 10 units per second.
         rb.velocity = transform.right * 500 * Time.deltaTime;
     }
 

@@ -11,10 +11,10 @@ public class MermiAlevTopu : MonoBehaviour
         Invoke("KendiniYoket", 7);
     }
 
-    // Update is called once per frame
-    void Update()
+    void FixedUpdate()
     {
-        // Speed depends on frame rate: about 3.3 units per second at 60 fps.
+        // In FixedUpdate deltaTime is the fixed step, so the speed is steady: 200 * 0.02 gives
+        // 4 units per second.
         rb.velocity = transform.right * 200 * Time.deltaTime;
     }
 

@@ -28,7 +28,7 @@ public class dusman_kat_deneme : MonoBehaviour
     }
 
 
-    private void FixedUpdate()
+    private void Update()
     {
 
         if (live_strong <=0 )
