@@ -91,7 +91,11 @@ public class ReklamMenager : MonoBehaviour {
 	 {
 		ReklamStart rs = ReklamStart.Instance;
 		string rs_unity_ad = string.Empty;
+#if UNITY_IOS
+        rs_unity_ad=rs.unity_video_ios;
+#else
         rs_unity_ad=rs.unity_video_adroid;
+#endif
 		Advertisement.Initialize(rs_unity_ad, true);
 	 }
     void ParaKaydet(float para)

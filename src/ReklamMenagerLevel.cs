@@ -129,7 +129,11 @@ public class ReklamMenagerLevel : MonoBehaviour
     {
         ReklamStart reklamStart = ReklamStart.Instance;
         string gameId = string.Empty;
+#if UNITY_IOS
+        gameId = reklamStart.unity_video_ios;
+#else
         gameId = reklamStart.unity_video_adroid;
+#endif
         Advertisement.Initialize(gameId, true);
     }
     void ParaKaydet(float para)

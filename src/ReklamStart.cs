@@ -69,7 +69,11 @@ public class ReklamStart : MonoBehaviour
     private void RequestInterstitial()
     {
              string adUnityId = string.Empty;
+#if UNITY_IOS
+             adUnityId = FullScrean_IOS;
+#else
              adUnityId = FullScrean_Android;
+#endif
              interstitial = new InterstitialAd(adUnityId);
              AdRequest adRequest = new AdRequest.Builder().Build();
             interstitial.LoadAd(adRequest);        
@@ -123,7 +127,11 @@ public class ReklamStart : MonoBehaviour
     private void RequestRewardBasedVideo()
     {
         string adUnityId = string.Empty;
+#if UNITY_IOS
+        adUnityId = Video_IOS;
+#else
         adUnityId = Video_Android;
+#endif
         AdRequest request = new AdRequest.Builder().Build();
         rewardBasedVideo.LoadAd(request, adUnityId);
     }
@@ -131,7 +139,11 @@ public class ReklamStart : MonoBehaviour
     private void UnityVideoAdsRequest()
     {
         string video_key = string.Empty;
+#if UNITY_IOS
+        video_key = unity_video_ios;
+#else
         video_key = unity_video_adroid;
+#endif
         Advertisement.Initialize(video_key, true);
     }
 
