@@ -41,8 +41,8 @@ public class BenMermi_bumerang : MonoBehaviour
             detatimeKontrolu = 0f;
         }
         detatimeKontrolu = detatimeKontrolu + Time.deltaTime;
-        // Reset every physics step; with a 0.02 s step, 650 * 0.02 = 13 units/s.
-        rb.velocity = transform.right * 650f * Time.deltaTime;
+        // Reset every physics step; with a 0.02 s step, faster 900 gives 900 * 0.02 = 18 units/s.
+        rb.velocity = transform.right * faster * Time.deltaTime;
 	}
 
 	private void OnTriggerEnter2D(Collider2D collision)

@@ -49,9 +49,8 @@ public class DusmanMermiBumerang : MonoBehaviour
         }
         detatimeKontrolu += Time.deltaTime;
 
-        // Speed comes from the literal 650 here. At a 0.02 s fixed step, 650 * 0.02 = 13 units per
-        // second.
-        rb.velocity = transform.right * 650 * Time.deltaTime;
+        // Speed comes from faster. At a 0.02 s fixed step, 900 * 0.02 = 18 units per second.
+        rb.velocity = transform.right * faster * Time.deltaTime;
 
     }
     void OnTriggerEnter2D(Collider2D collision)

@@ -35,8 +35,8 @@ public class Dusman_Katlari : MonoBehaviour
         int say = gmm.kat_ekleme_noktasi.Length;
 
         // With the int overload of Random.Range the top is excluded, so with 6 floors the index
-        // runs 0 to 4 and the last floor is never picked.
-        secilen_kule_index = Random.Range(0, gmm.kat_ekleme_noktasi.Length - 1);
+        // runs 0 to 5.
+        secilen_kule_index = Random.Range(0, gmm.kat_ekleme_noktasi.Length);
         GameObject go = gmm.kat_ekleme_noktasi[secilen_kule_index];
         if (go != null)
         {

@@ -73,7 +73,7 @@ public class LevelOlusturemKodu : MonoBehaviour
     {
         // FISHER-YATES SHUFFLING ALGORITHM
 
-        System.Random v_random = new System.Random();
+        System.Random v_random = new System.Random(Random.Range(0, int.MaxValue));
 
         // KATLARI KARISTIR
 
@@ -93,7 +93,7 @@ public class LevelOlusturemKodu : MonoBehaviour
     void SilahlarKaristir()
     {
 
-        System.Random v_random = new System.Random();
+        System.Random v_random = new System.Random(Random.Range(0, int.MaxValue));
 
         //SIKAMLARI KARISTIR
         for (int i = silahlar.Length; i > 0; i--)

@@ -99,9 +99,9 @@ public class Silah0 : MonoBehaviour
             // searches again.
             hedefvarmi = false;
         }
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
     }
 

@@ -103,9 +103,9 @@ public class Silah6 : MonoBehaviour
             // searches again.
             hedefvarmi = false;
         }
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
     }
 

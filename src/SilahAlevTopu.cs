@@ -97,11 +97,11 @@ public class SilahAlevTopu : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        // Lets FixedUpdate start another search if the chosen tower is destroyed later.
-        hedefSecBool = true;
 
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        // Lets FixedUpdate start another search if the chosen tower is destroyed later.
+        hedefSecBool = true;
         time = 0;
     }
     void FixedUpdate()

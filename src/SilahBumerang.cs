@@ -95,10 +95,10 @@ public class SilahBumerang : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
 
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
     }
     void FixedUpdate()

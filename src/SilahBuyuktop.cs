@@ -91,10 +91,10 @@ public class SilahBuyuktop : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
 
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
     }
     void FixedUpdate()

@@ -93,10 +93,10 @@ public class SilahBuz : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
 
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
     }
     void FixedUpdate()

@@ -98,10 +98,10 @@ public class SilahKristal : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
 
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
     }
     void FixedUpdate()

@@ -102,11 +102,11 @@ public class SilahLazer : MonoBehaviour
         {
             hedefvarmi = false;
         }
+            yield return new WaitForSeconds(zorlukSaniyesi / 2f);
+            atesEtsinmi = true;
             // Reset here so a new search can start once the chosen tower is destroyed and
             // SecilenKule becomes null.
             hedefSecBool = true;
-            yield return new WaitForSeconds(zorlukSaniyesi / 2f);
-            atesEtsinmi = true;
             time = 0;
         
     }

@@ -97,10 +97,10 @@ public class SilahMaviTop : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        // Lets FixedUpdate start another search once the current target is gone.
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2f);
         atesEtsinmi = true;
+        // Lets FixedUpdate start another search once the current target is gone.
+        hedefSecBool = true;
         time = 0;
 
     }

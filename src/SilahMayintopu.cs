@@ -95,9 +95,9 @@ public class SilahMayintopu : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2f);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
 
     }

@@ -97,10 +97,10 @@ public class SilahMor : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        // Clears the in-progress guard so a later loss of target triggers a new search.
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2f);
         atesEtsinmi = true;
+        // Clears the in-progress guard so a later loss of target triggers a new search.
+        hedefSecBool = true;
         time = 0;
 
     }

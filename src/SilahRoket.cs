@@ -98,9 +98,9 @@ public class SilahRoket : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2f);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0;
 
     }

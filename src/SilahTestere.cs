@@ -99,9 +99,9 @@ public class SilahTestere : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0.0f;
     }
 

@@ -97,9 +97,9 @@ public class Silahyesiliksir : MonoBehaviour
         {
             hedefvarmi = false;
         }
-        hedefSecBool = true;
         yield return new WaitForSeconds(zorlukSaniyesi / 2);
         atesEtsinmi = true;
+        hedefSecBool = true;
         time = 0.0f;
     }
 

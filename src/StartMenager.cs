@@ -223,6 +223,7 @@ public class StartMenager : MonoBehaviour
         yield return null;
         /// Belirtilen seneyi asenkron olarak yükletiyoruz
         AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(lvlAd);
+        asyncLoad.allowSceneActivation = false;
         while (!sayfaYuklendimi)
         {
             timeLoadSahne += Time.deltaTime;
@@ -231,6 +232,7 @@ public class StartMenager : MonoBehaviour
             if (asyncLoad.progress >= .9f && timeLoadSahne >= .8f)
             {
                 sayfaYuklendimi = true;
+                asyncLoad.allowSceneActivation = true;
             }
             Debug.Log(asyncLoad.progress);
             Debug.Log("Time = " + timeLoadSahne);
