@@ -48,13 +48,13 @@ public class BenMermi_elektrik : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dusman")
         {
-            GameObject go1 = (GameObject)Resources.Load("dusman/patlama/mermi4_electric");
+            GameObject patlama = (GameObject)Resources.Load("dusman/patlama/mermi4_electric");
             float x = Random.Range(transform.position.x - 0.4f, transform.position.x - 0.3f);
             float y = Random.Range(transform.position.y - 0.01f, transform.position.y + 0.01f);
-            Vector3 vector = collision.gameObject.transform.position;
-            GameObject go00 = Instantiate(go1, vector, Quaternion.identity);
+            Vector3 pos = collision.gameObject.transform.position;
+            GameObject go = Instantiate(patlama, pos, Quaternion.identity);
             // Parented so the effect moves with the enemy.
-            go00.transform.parent = collision.gameObject.transform;
+            go.transform.parent = collision.gameObject.transform;
             // Anything tagged Dusman must have dusman_kat_deneme.
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;
             Destroy(gameObject);

@@ -50,13 +50,13 @@ public class BenMermi_laser : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dusman")
         {
-            GameObject go1 = (GameObject)Resources.Load("dusman/patlama/lasermermi");
+            GameObject patlama = (GameObject)Resources.Load("dusman/patlama/lasermermi");
             float x = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
             float y = Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
             // Random point within ±0.4 x and ±0.2 y of the enemy; z is 0.
-            Vector3 vector = new Vector3(x, y);
-            GameObject go00 = Instantiate(go1, vector, Quaternion.identity);
-            go00.transform.parent = collision.gameObject.transform;
+            Vector3 pos = new Vector3(x, y);
+            GameObject go = Instantiate(patlama, pos, Quaternion.identity);
+            go.transform.parent = collision.gameObject.transform;
             // Anything tagged Dusman must have dusman_kat_deneme.
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;
             collision.gameObject.GetComponent<dusman_kat_deneme>().Salla();

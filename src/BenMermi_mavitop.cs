@@ -165,12 +165,12 @@ public class BenMermi_mavitop : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dusman")
         {
-            GameObject go1 = (GameObject)Resources.Load("dusman/patlama/mermi_mavi_top_patlama");
+            GameObject patlama = (GameObject)Resources.Load("dusman/patlama/mermi_mavi_top_patlama");
             float x = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
             float y = Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
-            Vector3 vector = new Vector3(x, y);
-            GameObject go00 = Instantiate(go1, vector, Quaternion.identity);
-            go00.transform.parent = collision.gameObject.transform;
+            Vector3 pos = new Vector3(x, y);
+            GameObject go = Instantiate(patlama, pos, Quaternion.identity);
+            go.transform.parent = collision.gameObject.transform;
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;
             collision.gameObject.GetComponent<dusman_kat_deneme>().Salla();
             Destroy(gameObject);

@@ -49,13 +49,13 @@ public class BenMermi_mor : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dusman")
         {
-            GameObject go1 = (GameObject)Resources.Load("dusman/patlama/mormermi");
+            GameObject patlama = (GameObject)Resources.Load("dusman/patlama/mormermi");
             float x = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
             float y = Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
-            Vector3 vector = new Vector3(x, y);
-            GameObject go00 = Instantiate(go1, vector, Quaternion.identity);
+            Vector3 pos = new Vector3(x, y);
+            GameObject go = Instantiate(patlama, pos, Quaternion.identity);
             // Parented so the effect follows the enemy.
-            go00.transform.parent = collision.gameObject.transform;
+            go.transform.parent = collision.gameObject.transform;
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;
             collision.gameObject.GetComponent<dusman_kat_deneme>().Salla();
             // Same teardown as the timed expiry.

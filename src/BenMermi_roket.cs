@@ -49,13 +49,13 @@ public class BenMermi_roket : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dusman")
         {
-            GameObject go1 = (GameObject)Resources.Load("dusman/patlama/roket_patlama");
+            GameObject patlama = (GameObject)Resources.Load("dusman/patlama/roket_patlama");
             float x = Random.Range(collision.gameObject.transform.position.x - 0.5f, collision.gameObject.transform.position.x + 0.5f);
             float y = Random.Range(collision.gameObject.transform.position.y - 0.3f, collision.gameObject.transform.position.y + 0.3f);
             // Wider spread than most shots: ±0.5 x and ±0.3 y around the enemy, with z at 0.
-            Vector3 vector = new Vector3(x, y);
-            GameObject go00 = Instantiate(go1, vector, Quaternion.identity);
-            go00.transform.parent = collision.gameObject.transform;
+            Vector3 pos = new Vector3(x, y);
+            GameObject go = Instantiate(patlama, pos, Quaternion.identity);
+            go.transform.parent = collision.gameObject.transform;
             // Anything tagged Dusman must have dusman_kat_deneme.
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;
             collision.gameObject.GetComponent<dusman_kat_deneme>().Salla();

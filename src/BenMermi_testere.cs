@@ -47,13 +47,13 @@ public class BenMermi_testere : MonoBehaviour
     {
         if (collision.gameObject.tag == "Dusman")
         {
-            GameObject go1 = (GameObject)Resources.Load("dusman/patlama/testeremermi");
+            GameObject patlama = (GameObject)Resources.Load("dusman/patlama/testeremermi");
             float x = Random.Range(collision.gameObject.transform.position.x - 0.5f, collision.gameObject.transform.position.x + 0.5f);
             float y = Random.Range(collision.gameObject.transform.position.y - 0.3f, collision.gameObject.transform.position.y + 0.3f);
             // Random point within ±0.5 x and ±0.3 y of the enemy; z is 0.
-            Vector3 vector = new Vector3(x, y);
-            GameObject go00 = Instantiate(go1, vector, Quaternion.identity);
-            go00.transform.parent = collision.gameObject.transform;
+            Vector3 pos = new Vector3(x, y);
+            GameObject go = Instantiate(patlama, pos, Quaternion.identity);
+            go.transform.parent = collision.gameObject.transform;
             // Deals damage without calling Salla.
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;
             Destroy(gameObject);

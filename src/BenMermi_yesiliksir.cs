@@ -54,7 +54,7 @@ public class BenMermi_yesiliksir : MonoBehaviour {
             float rndomX = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
             float rndomy= Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
             Vector3 pos = new Vector3(rndomX,rndomy);
-            GameObject go = (GameObject)Instantiate(patlama,pos,Quaternion.identity);
+            GameObject go = Instantiate(patlama,pos,Quaternion.identity);
             go.transform.parent = collision.gameObject.transform;
             // Enemies tagged Dusman must carry dusman_kat_deneme or this throws.
             collision.gameObject.GetComponent<dusman_kat_deneme>().live_strong -= power;

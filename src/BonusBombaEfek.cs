@@ -50,7 +50,7 @@ public class BonusBombaEfek : MonoBehaviour {
             float rndomX = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
             float rndomy= Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
             Vector3 pos = new Vector3(rndomX,rndomy);
-            GameObject go = (GameObject)Instantiate(patlama,pos,Quaternion.identity);
+            GameObject go = Instantiate(patlama,pos,Quaternion.identity);
             go.transform.parent = collision.gameObject.transform;
             // Damage is a share of total power: with power 50 and total 300, live_strong drops by
             // 150.

@@ -57,8 +57,7 @@ public class BonusSuper : MonoBehaviour
     }
     IEnumerator Indir()
     {
-        string url = link;
-        WWW www = new WWW(url);
+        WWW www = new WWW(link);
         yield return www;
         if (www.error == null)
         {
@@ -75,7 +74,6 @@ public class BonusSuper : MonoBehaviour
     private void Processjson(string jsonString)
     {
 
-        mgModel = new BonusSuperModel();
         mgModel = JsonUtility.FromJson<BonusSuperModel>(jsonString);
         // A claimed bonus stores its code under its own key, so it is never offered twice.
         bonusKodu = PlayerPrefs.GetString(mgModel.kod);
