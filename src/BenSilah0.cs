@@ -144,8 +144,8 @@ public class BenSilah0 : MonoBehaviour
                         //kalkan
                         string resourcesName = "efekler/koruma";
                         GameObject prefab = (GameObject)Resources.Load(resourcesName);
-                        GameObject ates = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
-                        ates.transform.parent = this.gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = this.gameObject.transform.parent.parent.transform;
                         gm.GetComponent<GameMenager>().TimerBgTemizle();
                         gm.GetComponent<GameMenager>().TimerlerBaslat();
                         gm.GetComponent<GameMenager>().selectedBonusIndex = -1;
@@ -158,8 +158,8 @@ public class BenSilah0 : MonoBehaviour
                         //iyilestir
                         string resourcesName = "efekler/iylestir";
                         GameObject prefab = (GameObject)Resources.Load(resourcesName);
-                        GameObject ates = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
-                        ates.transform.parent = this.gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = this.gameObject.transform.parent.parent.transform;
                         gm.GetComponent<GameMenager>().TimerBgTemizle();
                         gm.GetComponent<GameMenager>().TimerlerBaslat();
                         this.gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37f);
@@ -237,10 +237,9 @@ public class BenSilah0 : MonoBehaviour
 
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject kule = this.gameObject;
         // The projectile spawns at the muzzle and gets the current target, then is turned to face
         // it.
-        GameObject ates = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ates = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         ates.GetComponent<BenMermi0>().hedef = SecilenKule;
 
         Don(SecilenKule, ates);

@@ -117,12 +117,12 @@ public class BenSilah1_yedek : MonoBehaviour
     {
 
         GameObject kule = gameObject;
-        var po = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
-        po.GetComponent<BenMermi0>().hedef = SecilenKule;
+        var ates = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        ates.GetComponent<BenMermi0>().hedef = SecilenKule;
         // The bullet spawns at the muzzle (child 0 of child 0) and is then parented to it.
-        po.transform.parent = kule.transform.GetChild(0).transform.GetChild(0).transform;
+        ates.transform.parent = kule.transform.GetChild(0).transform.GetChild(0).transform;
 
-        Don(SecilenKule, po);
+        Don(SecilenKule, ates);
 
     }
 

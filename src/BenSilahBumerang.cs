@@ -162,8 +162,8 @@ public class BenSilahBumerang : MonoBehaviour
                         //kalkan
                         string resourcesName = "efekler/koruma";
                         GameObject prefab = (GameObject)Resources.Load(resourcesName);
-                        GameObject ates = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
-                        ates.transform.parent = this.gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = this.gameObject.transform.parent.parent.transform;
                         gm.GetComponent<GameMenager>().TimerBgTemizle();
                         gm.GetComponent<GameMenager>().TimerlerBaslat();
                         gm.GetComponent<GameMenager>().selectedBonusIndex = -1;
@@ -176,11 +176,12 @@ public class BenSilahBumerang : MonoBehaviour
                         //iyilestir
                         string resourcesName = "efekler/iylestir";
                         GameObject prefab = (GameObject)Resources.Load(resourcesName);
-                        GameObject ates = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
-                        ates.transform.parent = this.gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = this.gameObject.transform.parent.parent.transform;
                         gm.GetComponent<GameMenager>().TimerBgTemizle();
                         gm.GetComponent<GameMenager>().TimerlerBaslat();
-                        // Heals the tower by a fixed 37 through its kat_deneme component.
+                        // Heals the tower by half its maximum through its kat_deneme component (the argument is
+                        // not used).
                         this.gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37f);
                         gm.GetComponent<GameMenager>().selectedBonusIndex = -1;
                         PlayerPrefs.SetFloat("iksir", PlayerPrefs.GetFloat("iksir") - 1);
@@ -223,8 +224,7 @@ public class BenSilahBumerang : MonoBehaviour
 
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject kule = this.gameObject;
-        GameObject ates = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ates = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         // The prefab must carry BenMermi_bumerang, or this line throws.
         ates.GetComponent<BenMermi_bumerang>().hedef = SecilenKule;
 

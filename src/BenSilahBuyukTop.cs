@@ -160,8 +160,8 @@ public class BenSilahBuyukTop : MonoBehaviour
                         //kalkan
                         string resourcesName = "efekler/koruma";
                         GameObject prefab = (GameObject)Resources.Load(resourcesName);
-                        GameObject ates = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
-                        ates.transform.parent = this.gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = this.gameObject.transform.parent.parent.transform;
                         gm.GetComponent<GameMenager>().TimerBgTemizle();
                         gm.GetComponent<GameMenager>().TimerlerBaslat();
                         gm.GetComponent<GameMenager>().selectedBonusIndex = -1;
@@ -174,8 +174,8 @@ public class BenSilahBuyukTop : MonoBehaviour
                         //iyilestir
                         string resourcesName = "efekler/iylestir";
                         GameObject prefab = (GameObject)Resources.Load(resourcesName);
-                        GameObject ates = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
-                        ates.transform.parent = this.gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(prefab, this.gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = this.gameObject.transform.parent.parent.transform;
                         gm.GetComponent<GameMenager>().TimerBgTemizle();
                         gm.GetComponent<GameMenager>().TimerlerBaslat();
                         this.gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37f);
@@ -221,8 +221,7 @@ public class BenSilahBuyukTop : MonoBehaviour
 
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject kule = this.gameObject;
-        GameObject ates = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ates = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         ates.GetComponent<BenMermi_buyuktop>().hedef = SecilenKule;
 
         Don(SecilenKule, ates);

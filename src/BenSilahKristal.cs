@@ -298,10 +298,9 @@ public class BenSilahKristal : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject kule = gameObject;
         // Projectiles spawn at the muzzle, the first child of the first child, and are not
         // parented to the tower.
-        GameObject gelen_mermi = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject gelen_mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         gelen_mermi.GetComponent<BenMermiKristal>().hedef = SecilenKule;
         // The projectile starts facing the target. Its later flight is left to BenMermiKristal.
         Don(SecilenKule, gelen_mermi);

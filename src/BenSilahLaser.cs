@@ -245,7 +245,7 @@ public class BenSilahLaser : MonoBehaviour
         }
         else
         {
-            // Only a touch that hits no collider clears the selection.
+            // A touch that hits no collider clears the selection.
             buKuleSecildimi = false;
             ArkaPlanPasif();
         }
@@ -279,9 +279,8 @@ public class BenSilahLaser : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject kule = gameObject;
         // Spawned at the muzzle point and left unparented.
-        GameObject gelen_mermi = Instantiate(mermi, kule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject gelen_mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         gelen_mermi.GetComponent<BenMermi_laser>().hedef = SecilenKule;
         Don(SecilenKule, gelen_mermi);
 

@@ -241,7 +241,7 @@ public class BenSilahMayintopu : MonoBehaviour
         }
         else
         {
-            // Only an empty touch clears the selection.
+            // An empty touch clears the selection.
             buKuleSecildimi = false;
             ArkaPlanPasif();
         }

@@ -191,9 +191,9 @@ public class BenSilahYesiliksir : MonoBehaviour
                         //resources dan cagir
                         GameObject game_asset = (GameObject)Resources.Load(path);
 
-                        GameObject newGame = Instantiate(game_asset, gameObject.transform.parent.parent.position, Quaternion.identity);
+                        GameObject efekt = Instantiate(game_asset, gameObject.transform.parent.parent.position, Quaternion.identity);
                         // The effect is parented to the tower root, so it follows the tower.
-                        newGame.transform.parent = gameObject.transform.parent.parent.transform;
+                        efekt.transform.parent = gameObject.transform.parent.parent.transform;
 
                         // efektleri temizle
                         gm_.GetComponent<GameMenager>().TimerBgTemizle();
@@ -211,8 +211,8 @@ public class BenSilahYesiliksir : MonoBehaviour
                         //resources dan cagir
                         GameObject game_asset = (GameObject)Resources.Load(path);
 
-                        GameObject newGame = Instantiate(game_asset, gameObject.transform.parent.parent.position, Quaternion.identity);
-                        newGame.transform.parent = gameObject.transform.parent.parent.transform;
+                        GameObject efekt = Instantiate(game_asset, gameObject.transform.parent.parent.position, Quaternion.identity);
+                        efekt.transform.parent = gameObject.transform.parent.parent.transform;
 
                         // efektleri temizle
                         gm_.GetComponent<GameMenager>().TimerBgTemizle();
@@ -267,9 +267,8 @@ public class BenSilahYesiliksir : MonoBehaviour
 
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject silah_ = gameObject;
         // The muzzle is child 0 of child 0. The bullet prefab must carry BenMermi_yesiliksir.
-        GameObject Mermi_ = Instantiate(mermi, silah_.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject Mermi_ = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         Mermi_.GetComponent<BenMermi_yesiliksir>().hedef = SecilenKule;
         Don(SecilenKule, Mermi_);
     }

@@ -78,25 +78,25 @@ public class BenSilah_alevtopu : MonoBehaviour
 			{
 				// Only the first touch is read, and its position is taken from Input.mousePosition
 				// in RaykestBul.
-				Touch kontrol = Input.touches[0];
-				if(kontrol.phase == TouchPhase.Began)
+				Touch touch = Input.touches[0];
+				if(touch.phase == TouchPhase.Began)
 				{
-					// Order matters: the tower tap must be checked before the enemy tap so a tower
-					// opened in this touch can pick a target in the same frame.
+					// Order matters: tower taps are handled before enemy taps, so a single touch
+					// that hits this tower never picks a target on the same frame.
 					RaykestBul();
 					KulelerTiklandi();
 					HedefKulereTiklandimi();
 				}
-				else if(kontrol.phase == TouchPhase.Moved)
+				else if(touch.phase == TouchPhase.Moved)
 				{
 					RaykestBul();
 					ParmakDolasiyor();
 					HedefKulereTiklandimi();
 				}
-				else if(kontrol.phase == TouchPhase.Canceled)
+				else if(touch.phase == TouchPhase.Canceled)
 				{
 				}
-				else if(kontrol.phase == TouchPhase.Ended)
+				else if(touch.phase == TouchPhase.Ended)
 				{
 		
 				}
@@ -182,51 +182,52 @@ public class BenSilah_alevtopu : MonoBehaviour
 				{	
                 			// Needs a scene object named "GameMenager" that has a GameMenager
                 			// component.
-                			GameObject nesneRes = GameObject.Find("GameMenager");
-        			        int buyukluk = nesneRes.GetComponent<GameMenager>().selectedBonusIndex;
+                			GameObject gm_ = GameObject.Find("GameMenager");
+        			        int bonus = gm_.GetComponent<GameMenager>().selectedBonusIndex;
 
 					// bonuslardan birini kulande kullandim mı 
 					// eger -1 ise, kalkana tiklanmamis demek, acik kapali durumu gecerlidir
-					if(buyukluk == -1)
+					if(bonus == -1)
 					{
 						buKuleSecildimi = true; // acik yap					
 						ArkaPlanAktif();
 					}
-					else if(buyukluk == 0) // kalkan kullandim
+					else if(bonus == 0) // kalkan kullandim
         				{
 					        string efek = "efekler/koruma";
-					        GameObject nesne1 = (GameObject)Resources.Load(efek);
-					        GameObject go = Instantiate (nesne1, gameObject.transform.parent.parent.position, Quaternion.identity) as GameObject;
+					        GameObject prefab = (GameObject)Resources.Load(efek);
+					        GameObject go = Instantiate (prefab, gameObject.transform.parent.parent.position, Quaternion.identity);
 						// The effect is parented to the tower so it moves and is destroyed with
 						// it.
 						go.transform.parent = gameObject.transform.parent.parent.transform;					
 					
 						// time baslat
-				                nesneRes.GetComponent<GameMenager>().TimerBgTemizle();
-				                nesneRes.GetComponent<GameMenager>().TimerlerBaslat();
+				                gm_.GetComponent<GameMenager>().TimerBgTemizle();
+				                gm_.GetComponent<GameMenager>().TimerlerBaslat();
 
 						// Clears the selection so the bonus is used only once per pick, then
 						// lowers the stored count by one and refreshes the bonus display.
-						nesneRes.GetComponent<GameMenager>().selectedBonusIndex = -1;
+						gm_.GetComponent<GameMenager>().selectedBonusIndex = -1;
 						PlayerPrefs.SetFloat("koruma", PlayerPrefs.GetFloat("koruma") - 1);
-				                nesneRes.GetComponent<GameMenager>().BonusGoster();
+				                gm_.GetComponent<GameMenager>().BonusGoster();
         				}
-					else if(buyukluk == 1) // iylestir kullandim
+					else if(bonus == 1) // iylestir kullandim
         				{
 				        string efek = "efekler/iylestir";
-				        GameObject nesne1 = (GameObject)Resources.Load(efek);
-				        GameObject go = Instantiate (nesne1, gameObject.transform.parent.parent.position, Quaternion.identity) as GameObject;
+				        GameObject prefab = (GameObject)Resources.Load(efek);
+				        GameObject go = Instantiate (prefab, gameObject.transform.parent.parent.position, Quaternion.identity);
 					go.transform.parent = gameObject.transform.parent.parent.transform;
 
-				        nesneRes.GetComponent<GameMenager>().TimerBgTemizle();
-				        nesneRes.GetComponent<GameMenager>().TimerlerBaslat();
+				        gm_.GetComponent<GameMenager>().TimerBgTemizle();
+				        gm_.GetComponent<GameMenager>().TimerlerBaslat();
 
-					// Heals the tower by 37 through its kat_deneme component.
+					// Heals the tower by half its maximum through its kat_deneme component (the argument is
+					// not used).
 					gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37f);
 
-					nesneRes.GetComponent<GameMenager>().selectedBonusIndex = -1;
+					gm_.GetComponent<GameMenager>().selectedBonusIndex = -1;
 					PlayerPrefs.SetFloat("iksir", PlayerPrefs.GetFloat("iksir") - 1);
-				        nesneRes.GetComponent<GameMenager>().BonusGoster();	
+				        gm_.GetComponent<GameMenager>().BonusGoster();	
         				}
 				}
         		}
@@ -266,9 +267,8 @@ public class BenSilah_alevtopu : MonoBehaviour
 
 	void Ates(GameObject mermi, GameObject ates_eden_Kule)
 	{
-		GameObject rs = this.gameObject;
 		// The shot starts at the first child of the barrel and flies toward the current target.
-		GameObject go = Instantiate(mermi, rs.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+		GameObject go = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 		go.GetComponent<BenMermi_alevtopu>().hedef = SecilenKule;
 
 		Don(SecilenKule, go);

@@ -75,24 +75,25 @@ public class BenSilah_buz : MonoBehaviour
 			
 			if(Input.touchCount > 0)
 			{
-				Touch kontrol = Input.touches[0];
-				if(kontrol.phase == TouchPhase.Began)
+				Touch touch = Input.touches[0];
+				if(touch.phase == TouchPhase.Began)
 				{
-					// Tower tap is checked before enemy tap so both can happen in one touch.
+					// Order matters: tower taps are handled before enemy taps, so a single touch
+					// that hits this tower never picks a target on the same frame.
 					RaykestBul();
 					KulelerTiklandi();
 					HedefKulereTiklandimi();
 				}
-				else if(kontrol.phase == TouchPhase.Moved)
+				else if(touch.phase == TouchPhase.Moved)
 				{
 					RaykestBul();
 					ParmakDolasiyor();
 					HedefKulereTiklandimi();
 				}
-				else if(kontrol.phase == TouchPhase.Canceled)
+				else if(touch.phase == TouchPhase.Canceled)
 				{
 				}
-				else if(kontrol.phase == TouchPhase.Ended)
+				else if(touch.phase == TouchPhase.Ended)
 				{
 		
 				}
@@ -164,48 +165,49 @@ public class BenSilah_buz : MonoBehaviour
 				}
 				else
 				{	
-                			GameObject nesneRes = GameObject.Find("GameMenager");
-        			        int buyukluk = nesneRes.GetComponent<GameMenager>().selectedBonusIndex;
+                			GameObject gm_ = GameObject.Find("GameMenager");
+        			        int bonus = gm_.GetComponent<GameMenager>().selectedBonusIndex;
 
 					// bonuslardan birini kulande kullandim mı 
 					// eger -1 ise, kalkana tiklanmamis demek, acik kapali durumu gecerlidir
-					if(buyukluk == -1)
+					if(bonus == -1)
 					{
 						buKuleSecildimi = true; // acik yap					
 						ArkaPlanAktif();
 					}
-					else if(buyukluk == 0) // kalkan kullandim
+					else if(bonus == 0) // kalkan kullandim
         				{
 					        string efek = "efekler/koruma";
-					        GameObject nesne1 = (GameObject)Resources.Load(efek);
-					        GameObject go = Instantiate (nesne1, gameObject.transform.parent.parent.position, Quaternion.identity) as GameObject;
+					        GameObject prefab = (GameObject)Resources.Load(efek);
+					        GameObject go = Instantiate (prefab, gameObject.transform.parent.parent.position, Quaternion.identity);
 						go.transform.parent = gameObject.transform.parent.parent.transform;					
 					
 						// time baslat
-				                nesneRes.GetComponent<GameMenager>().TimerBgTemizle();
-				                nesneRes.GetComponent<GameMenager>().TimerlerBaslat();
+				                gm_.GetComponent<GameMenager>().TimerBgTemizle();
+				                gm_.GetComponent<GameMenager>().TimerlerBaslat();
 
 						// Clears the bonus selection and uses up one stored "koruma".
-						nesneRes.GetComponent<GameMenager>().selectedBonusIndex = -1;
+						gm_.GetComponent<GameMenager>().selectedBonusIndex = -1;
 						PlayerPrefs.SetFloat("koruma", PlayerPrefs.GetFloat("koruma") - 1);
-				                nesneRes.GetComponent<GameMenager>().BonusGoster();
+				                gm_.GetComponent<GameMenager>().BonusGoster();
         				}
-					else if(buyukluk == 1) // iylestir kullandim
+					else if(bonus == 1) // iylestir kullandim
         				{
 				        string efek = "efekler/iylestir";
-				        GameObject nesne1 = (GameObject)Resources.Load(efek);
-				        GameObject go = Instantiate (nesne1, gameObject.transform.parent.parent.position, Quaternion.identity) as GameObject;
+				        GameObject prefab = (GameObject)Resources.Load(efek);
+				        GameObject go = Instantiate (prefab, gameObject.transform.parent.parent.position, Quaternion.identity);
 					go.transform.parent = gameObject.transform.parent.parent.transform;
 
-				        nesneRes.GetComponent<GameMenager>().TimerBgTemizle();
-				        nesneRes.GetComponent<GameMenager>().TimerlerBaslat();
+				        gm_.GetComponent<GameMenager>().TimerBgTemizle();
+				        gm_.GetComponent<GameMenager>().TimerlerBaslat();
 
-					// Heals the tower by 37 and uses up one stored "iksir".
+					// Heals the tower by half its maximum (the argument is not used) and uses up one
+					// stored "iksir".
 					gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37f);
 
-					nesneRes.GetComponent<GameMenager>().selectedBonusIndex = -1;
+					gm_.GetComponent<GameMenager>().selectedBonusIndex = -1;
 					PlayerPrefs.SetFloat("iksir", PlayerPrefs.GetFloat("iksir") - 1);
-				        nesneRes.GetComponent<GameMenager>().BonusGoster();	
+				        gm_.GetComponent<GameMenager>().BonusGoster();	
         				}
 				}
         		}
@@ -241,9 +243,8 @@ public class BenSilah_buz : MonoBehaviour
 
 	void Ates(GameObject mermi, GameObject ates_eden_Kule)
 	{
-		GameObject rs = this.gameObject;
 		// The shot spawns at the barrel's first child.
-		GameObject go = Instantiate(mermi, rs.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+		GameObject go = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 		go.GetComponent<BenMermi_buz>().hedef = SecilenKule;
 
 		Don(SecilenKule, go);

@@ -250,17 +250,17 @@ public class BenSilah_mavitop : MonoBehaviour
                         if (i == 1)
                         {
 
-                            string str_iki_kat_guc = "efekler/iylestir";
-                            GameObject efek = (GameObject)Resources.Load(str_iki_kat_guc);
-                            GameObject obj_iki_kat_guc = Instantiate(efek, gameObject.transform.parent.parent.position, Quaternion.identity);
-                            obj_iki_kat_guc.transform.parent = gameObject.transform.parent.parent.transform;
+                            string str_iyilestir = "efekler/iylestir";
+                            GameObject efek = (GameObject)Resources.Load(str_iyilestir);
+                            GameObject obj_iyilestir = Instantiate(efek, gameObject.transform.parent.parent.position, Quaternion.identity);
+                            obj_iyilestir.transform.parent = gameObject.transform.parent.parent.transform;
 
                             go.GetComponent<GameMenager>().TimerBgTemizle();
 
                             go.GetComponent<GameMenager>().TimerlerBaslat();
 
-                            // Heals the tower by 37 through its kat_deneme component, which must
-                            // be on the tower root.
+                            // Heals the tower by half its maximum through its kat_deneme component (the
+                            // argument is not used), which must be on the tower root.
                             gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37);
 
                             go.GetComponent<GameMenager>().selectedBonusIndex = -1;
@@ -311,11 +311,11 @@ public class BenSilah_mavitop : MonoBehaviour
     private void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
         GameObject ates_eden_Kule_govde = gameObject;
-        GameObject instannc = Instantiate(mermi,
+        GameObject ates = Instantiate(mermi,
             ates_eden_Kule_govde.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         // The bullet prefab needs a BenMermi_mavitop component to receive the target.
-        instannc.GetComponent<BenMermi_mavitop>().hedef = SecilenKule;
-        Don(SecilenKule, instannc);
+        ates.GetComponent<BenMermi_mavitop>().hedef = SecilenKule;
+        Don(SecilenKule, ates);
 
        
         string str_namlu_atis_efekt = "dusman/patlama/topagzi_gri";

@@ -236,16 +236,17 @@ public class BenSilah_roket : MonoBehaviour
                         if (i == 1)
                         {
 
-                            string str_iki_kat_guc = "efekler/iylestir";
-                            GameObject efek = (GameObject)Resources.Load(str_iki_kat_guc);
-                            GameObject obj_iki_kat_guc = Instantiate(efek, gameObject.transform.parent.parent.position, Quaternion.identity);
-                            obj_iki_kat_guc.transform.parent = gameObject.transform.parent.parent.transform;
+                            string str_iyilestir = "efekler/iylestir";
+                            GameObject efek = (GameObject)Resources.Load(str_iyilestir);
+                            GameObject obj_iyilestir = Instantiate(efek, gameObject.transform.parent.parent.position, Quaternion.identity);
+                            obj_iyilestir.transform.parent = gameObject.transform.parent.parent.transform;
 
                             go.GetComponent<GameMenager>().TimerBgTemizle();
 
                             go.GetComponent<GameMenager>().TimerlerBaslat();
 
-                            // Heals by 37 through kat_deneme on the tower root.
+                            // Heals the tower by half its maximum through kat_deneme on the tower root (the
+                            // argument is not used).
                             gameObject.transform.parent.parent.GetComponent<kat_deneme>().IlestirIksir(37);
 
                             go.GetComponent<GameMenager>().selectedBonusIndex = -1;
@@ -292,12 +293,11 @@ public class BenSilah_roket : MonoBehaviour
 
     private void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject ates_eden_Kule_govde = gameObject;
-        GameObject instannc = Instantiate(mermi,
-            ates_eden_Kule_govde.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ates = Instantiate(mermi,
+            gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         // The rocket prefab needs BenMermi_roket to receive its target.
-        instannc.GetComponent<BenMermi_roket>().hedef = SecilenKule;
-        Don(SecilenKule, instannc);
+        ates.GetComponent<BenMermi_roket>().hedef = SecilenKule;
+        Don(SecilenKule, ates);
     }
 
     private void Don(Transform donulecekNesne, GameObject donecekNesne)
