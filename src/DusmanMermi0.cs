@@ -59,8 +59,8 @@ public class DusmanMermi0 : MonoBehaviour
             Vector3 pos = new Vector3(x, y);
 
             var effeckt = Instantiate(effect, pos, Quaternion.identity);
-            // The explosion follows the hit object, which must carry kat_deneme or the next line
-            // throws.
+            // The explosion follows the hit object, which must carry kat_deneme or the health line
+            // below throws.
             effeckt.transform.parent= collision.gameObject.transform;
 
             collision.gameObject.GetComponent<kat_deneme>().live_strong -= this.power;

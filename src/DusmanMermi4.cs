@@ -66,8 +66,8 @@ public class DusmanMermi4 : MonoBehaviour
             GameObject go = (GameObject)Resources.Load("dusman/patlama/mermi4_electric");
             float x = Random.Range(transform.position.x - 0.4f, transform.position.x - 0.3f);
             float y = Random.Range(transform.position.y - 0.01f, transform.position.y + 0.01f);
-            Vector3 go3 = collision.gameObject.transform.position;
-            GameObject b = Instantiate(go, go3, Quaternion.identity);
+            Vector3 pos = collision.gameObject.transform.position;
+            GameObject b = Instantiate(go, pos, Quaternion.identity);
             // Parenting makes the hit effect follow the player as they move.
             b.transform.parent = collision.gameObject.transform;
             collision.gameObject.GetComponent<kat_deneme>().live_strong -= power;

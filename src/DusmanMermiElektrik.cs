@@ -62,8 +62,8 @@ public class DusmanMermiElektrik : MonoBehaviour
                 float x = Random.Range(transform.position.x - 0.4f, transform.position.x - 0.3f);
                 float y = Random.Range(transform.position.y - 0.01f, transform.position.y + 0.01f);
                 // The effect spawns exactly at the player's position.
-                Vector3 go3 = collision.gameObject.transform.position;
-                GameObject b = Instantiate(go, go3, Quaternion.identity);
+                Vector3 pos = collision.gameObject.transform.position;
+                GameObject b = Instantiate(go, pos, Quaternion.identity);
                 // Parented so the effect follows the player.
                 b.transform.parent = collision.gameObject.transform;
                 collision.gameObject.GetComponent<kat_deneme>().live_strong -= power;

@@ -64,9 +64,9 @@ public class DusmanMermiLazer : MonoBehaviour
                 float x = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
                 float y = Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
 
-                Vector3 go3 = new Vector3(x, y);
+                Vector3 pos = new Vector3(x, y);
 
-                GameObject b = Instantiate(go, go3, Quaternion.identity);
+                GameObject b = Instantiate(go, pos, Quaternion.identity);
                 // Parented so the effect follows the player.
                 b.transform.parent = collision.gameObject.transform;
                 collision.gameObject.GetComponent<kat_deneme>().live_strong -= power;

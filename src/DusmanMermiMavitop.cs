@@ -25,17 +25,17 @@ public class DusmanMermiMavitop : MonoBehaviour
         TimeHesapla(transform.position, hedef.transform.position);
 
 
-        Vector3 startTransform = transform.position;
+        Vector3 startPos = transform.position;
         // The curve ends 0.3 to the right of the target's position at spawn. It does not follow
         // later target movement.
-        Vector3 finishTransform = new Vector3(hedef.transform.position.x + 0.3f, hedef.transform.position.y, hedef.transform.position.z);
+        Vector3 finishPos = new Vector3(hedef.transform.position.x + 0.3f, hedef.transform.position.y, hedef.transform.position.z);
 
-        Vector3 dengele = DengeleFinish(startTransform, finishTransform);
-        Vector3 dengeleStart = DengeleStart(startTransform, finishTransform);
+        Vector3 dengele = DengeleFinish(startPos, finishPos);
+        Vector3 dengeleStart = DengeleStart(startPos, finishPos);
 
         // The curve runs from start to finish, with the two middle points as controls. The
         // finish-side control comes second in the array, the start-side control third.
-        Vector3[] path = { startTransform, dengele, dengeleStart, finishTransform };
+        Vector3[] path = { startPos, dengele, dengeleStart, finishPos };
         LTBezierPath ltPath = new LTBezierPath(path);
 
         // Orients the object along the curve tangent as it moves.
@@ -215,9 +215,9 @@ public class DusmanMermiMavitop : MonoBehaviour
                 float x = Random.Range(collision.transform.position.x - 0.4f, collision.transform.position.x + 0.4f);
                 float y = Random.Range(collision.transform.position.y - 0.2f, collision.transform.position.y + 0.2f);
 
-                Vector3 go3 = new Vector3(x, y);
+                Vector3 pos = new Vector3(x, y);
 
-                GameObject b = Instantiate(go, go3, Quaternion.identity);
+                GameObject b = Instantiate(go, pos, Quaternion.identity);
                 // Parented so the effect follows the player.
                 b.transform.parent = collision.gameObject.transform;
                 collision.gameObject.GetComponent<kat_deneme>().live_strong -= power;

@@ -56,7 +56,7 @@ public class DusmanMermiRoket : MonoBehaviour
         if (collision.gameObject.tag == "Ben")
         {
             GameObject patlama = (GameObject)Resources.Load("dusman/patlama/roket_patlama");
-            // The explosion spread is wider than the other shots: ±0.5 x and ±0.3 y.
+            // The explosion spreads ±0.5 x and ±0.3 y, as in DusmanMermi0 and DusmanMermiTestere.
             float randomerX = Random.Range(collision.gameObject.transform.position.x - 0.5f, collision.gameObject.transform.position.x + .5f);
             float randomerY = Random.Range(collision.gameObject.transform.position.y - .3f, collision.gameObject.transform.position.y + .3f);
             Vector3 randomVector = new Vector3(randomerX, randomerY);

@@ -56,7 +56,8 @@ public class DusmanMermiTestere : MonoBehaviour
             Vector3 randomVector = new Vector3(randomerX, randomerY);
             GameObject newBoom = Instantiate(patlama, randomVector, Quaternion.identity);
             newBoom.transform.parent = collision.gameObject.transform;
-            // Unlike the other projectiles, a hit here lowers health without calling Salla.
+            // A hit here lowers health without calling Salla, as DusmanMermi0, DusmanMermi4 and
+            // DusmanMermiElektrik do.
             collision.gameObject.GetComponent<kat_deneme>().live_strong -= power;
             Destroy(gameObject);
         }

@@ -41,7 +41,7 @@ public class Dusman_Katlari : MonoBehaviour
         if (go != null)
         {
             // This relies on a three-deep first-child chain: floor, then part, then gun.
-            GameObject secili_kule = (GameObject)  gameObject.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
+            GameObject secili_kule = gameObject.transform.GetChild(0).transform.GetChild(0).transform.GetChild(0).gameObject;
             Vector3 difference = go.transform.position - secili_kule.transform.position;
             float rotationZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
             secili_kule.transform.rotation = Quaternion.AngleAxis(rotationZ, Vector3.forward);

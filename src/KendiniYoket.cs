@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class KendiniYoket : MonoBehaviour
 {
-    // Start is called before the first frame update
     public float Saniye;
 
     void Start()

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class KorumaEfekti : MonoBehaviour
 {
-    // Start is called before the first frame update
     public float yoketSaniye;
 
     void Start()

@@ -5,7 +5,7 @@ using TMPro;
 
 public class kat_deneme : MonoBehaviour
 {
-    public float live_strong = 100f; //Katýn gücü
+    public float live_strong = 100f; //Katın gücü
     float live_strong_total;
     float orginalPozitionX;
     
@@ -31,11 +31,11 @@ public class kat_deneme : MonoBehaviour
 
     private void Update()
     {
-        if (live_strong <= 0) //eðer kat patlamýþsa
+        if (live_strong <= 0) //eğer kat patlamışsa
         {
             GameObject katPatlamaEfekti = (GameObject)Resources.Load("efekler/katpatlama");
 
-            GameObject obj = Instantiate(katPatlamaEfekti, gameObject.transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(katPatlamaEfekti, gameObject.transform.position, Quaternion.identity);
 
             // The parent is destroyed, taking this floor with it, so the explosion is spawned only
             // once.
