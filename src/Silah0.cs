@@ -153,9 +153,8 @@ public class Silah0 : MonoBehaviour
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
 
-        GameObject am = gameObject;
         // The muzzle is the first child of the barrel, which is child 0 of the tower.
-        GameObject yuk = Instantiate(mermi, am.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject yuk = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         // The prefab must carry DusmanMermi0 for the target to be passed on.
         yuk.GetComponent<DusmanMermi0>().hedef = SecilenKule;
 

@@ -157,8 +157,7 @@ public class Silah6 : MonoBehaviour
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
 
-        GameObject am = gameObject;
-        GameObject yuk = Instantiate(mermi, am.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject yuk = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         // The prefab must carry DusmanMermiBuz, or this line throws and Don is never reached.
         yuk.GetComponent<DusmanMermiBuz>().hedef = SecilenKule;
 

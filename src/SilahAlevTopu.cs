@@ -144,10 +144,9 @@ public class SilahAlevTopu : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)//fırlatılan mermiyi koda atıyoruz
     {
-        GameObject cikis_noktasi = gameObject;
         // The projectile spawns at the first child of the barrel, so the prefab needs that
         // two-level hierarchy.
-        GameObject ins_mermi = (GameObject)Instantiate(mermi, cikis_noktasi.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ins_mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         ins_mermi.GetComponent<DusmanMermiAlevtopu>().hedef = SecilenKule;
         Don(SecilenKule, ins_mermi);
     }

@@ -135,8 +135,7 @@ public class SilahBuyuktop : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)//fırlatılan mermiyi koda atıyoruz
     {
-        GameObject cikis_noktasi = gameObject;
-        GameObject ins_mermi = (GameObject)Instantiate(mermi, cikis_noktasi.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ins_mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         ins_mermi.GetComponent<DusmanMermiBuyuktop>().hedef = SecilenKule;
         Don(SecilenKule, ins_mermi);
     }

@@ -26,7 +26,8 @@ public class SilahBuz : MonoBehaviour
     {
         ZorlukSaniyesiAyarla();
         myGm = new List<GameObject>();
-        // GovdeAnimasyonu must hold an Animator, or Start throws here.
+        // GovdeAnimasyonu must be assigned, or Start throws here; a missing Animator only throws
+        // later, when firing.
         m_Animator = GovdeAnimasyonu.GetComponent<Animator>();
     }
     /// <summary>
@@ -139,8 +140,7 @@ public class SilahBuz : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)//fırlatılan mermiyi koda atıyoruz
     {
-        GameObject cikis_noktasi = gameObject;
-        GameObject ins_mermi = (GameObject)Instantiate(mermi, cikis_noktasi.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ins_mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         ins_mermi.GetComponent<DusmanMermiBuz>().hedef = SecilenKule;
         Don(SecilenKule, ins_mermi);
     }

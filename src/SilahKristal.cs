@@ -31,7 +31,8 @@ public class SilahKristal : MonoBehaviour
     {
         ZorlukSaniyesiAyarla();
         myGm = new List<GameObject>();
-        // GovdeAnimasyonu must hold an Animator, or Start throws here.
+        // GovdeAnimasyonu must be assigned, or Start throws here; a missing Animator only throws
+        // later, when firing.
         m_Animator = GovdeAnimasyonu.GetComponent<Animator>();
     }
     /// <summary>
@@ -146,9 +147,8 @@ public class SilahKristal : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)//fırlatılan mermiyi koda atıyoruz
     {
-        GameObject cikis_noktasi = gameObject;
         // The projectile spawns at the first child of the barrel.
-        GameObject ins_mermi = (GameObject)Instantiate(mermi, cikis_noktasi.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject ins_mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         ins_mermi.GetComponent<DusmanMermiKristal>().hedef = SecilenKule;
         Don(SecilenKule, ins_mermi);
     }

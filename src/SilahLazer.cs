@@ -153,11 +153,9 @@ public class SilahLazer : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject AtesEdenKule = gameObject;
-        
         // The projectile spawns at the first child of the weapon's first child, which acts as the
         // muzzle.
-        GameObject myMermi = Instantiate(mermi, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myMermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         
         
         myMermi.GetComponent<DusmanMermiLazer>().hedef = SecilenKule;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Enemy weapon that fires a blue projectile and spawns a grey muzzle effect at the target tower
-/// chosen after the difficulty delay.
+/// Enemy weapon that fires a blue projectile and spawns a grey muzzle effect turned toward the
+/// target tower chosen after the difficulty delay.
 /// </summary>
 public class SilahMaviTop : MonoBehaviour
 {
@@ -149,7 +149,7 @@ public class SilahMaviTop : MonoBehaviour
         GameObject AtesEdenKule = gameObject;
 
         // Spawn point is the first child of the weapon's first child.
-        GameObject myMermi = Instantiate(mermi, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myMermi = Instantiate(mermi, AtesEdenKule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 
 
         // The projectile tracks SecilenKule itself, while Don only sets its starting heading at
@@ -159,7 +159,7 @@ public class SilahMaviTop : MonoBehaviour
         Don(SecilenKule, myMermi);
 
         GameObject namluEfekti = Resources.Load("dusman/patlama/topagzi_gri") as GameObject;
-        GameObject myNamluEfekti = Instantiate(namluEfekti, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myNamluEfekti = Instantiate(namluEfekti, AtesEdenKule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         DonNamluEfegi(SecilenKule, myNamluEfekti);
 
         return;

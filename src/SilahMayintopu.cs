@@ -144,14 +144,14 @@ public class SilahMayintopu : MonoBehaviour
     {
         GameObject AtesEdenKule = gameObject;
 
-        GameObject myMermi = Instantiate(mermi, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myMermi = Instantiate(mermi, AtesEdenKule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 
 
         myMermi.GetComponent<DusmanMermiMayintopu>().hedef = SecilenKule;
 
         Don(SecilenKule, myMermi);
         GameObject namluEfekti = Resources.Load("dusman/patlama/topagzi") as GameObject;
-        GameObject myNamluEfekti = Instantiate(namluEfekti, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myNamluEfekti = Instantiate(namluEfekti, AtesEdenKule.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         DonNamluEfegi(SecilenKule, myNamluEfekti);
         // Parenting the effect to the muzzle makes it follow the weapon as it keeps turning.
         myNamluEfekti.transform.parent = AtesEdenKule.transform.GetChild(0).transform.GetChild(0).transform;

@@ -147,9 +147,7 @@ public class SilahMor : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject AtesEdenKule = gameObject;
-
-        GameObject myMermi = Instantiate(mermi, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myMermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 
 
         myMermi.GetComponent<DusmanMermiMor>().hedef = SecilenKule;

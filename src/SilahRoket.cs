@@ -26,8 +26,8 @@ public class SilahRoket : MonoBehaviour
     {
         ZorlukSaniyesiAyarla();
         myGm = new List<GameObject>();
-        // GovdeAnimasyonu must be assigned and carry an Animator, otherwise this throws and firing
-        // later fails.
+        // GovdeAnimasyonu must be assigned, or this throws; without an Animator on it, firing
+        // throws later.
         m_Animator = GovdeAnimasyonu.GetComponent<Animator>();
     }
     /// <summary>
@@ -147,11 +147,9 @@ public class SilahRoket : MonoBehaviour
     }
     void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject AtesEdenKule = gameObject;
-
         // The rocket spawns at the muzzle, the first child of the weapon's first child, and gets
         // the current target to follow.
-        GameObject myMermi = Instantiate(mermi, (AtesEdenKule.transform.GetChild(0) as Transform).GetChild(0).position, Quaternion.identity) as GameObject;
+        GameObject myMermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
 
 
         myMermi.GetComponent<DusmanMermiRoket>().hedef = SecilenKule;

@@ -154,10 +154,9 @@ public class SilahTestere : MonoBehaviour
     }
     private void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject go = gameObject;
         // Projectiles spawn at the first grandchild of the weapon, so that child order must stay
         // fixed.
-        GameObject Mermi = Instantiate(mermi, go.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject Mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         Mermi.GetComponent<DusmanMermiTestere>().hedef = SecilenKule;
         Don(SecilenKule, Mermi);
     }

@@ -142,9 +142,8 @@ public class Silahyesiliksir : MonoBehaviour
 
     private void Ates(GameObject mermi, GameObject ates_eden_Kule)
     {
-        GameObject go = gameObject;
         // The spawn point is the first child of the weapon's first child.
-        GameObject Mermi = Instantiate(mermi, go.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
+        GameObject Mermi = Instantiate(mermi, gameObject.transform.GetChild(0).GetChild(0).position, Quaternion.identity);
         Mermi.GetComponent<DusmanMermiYesiliksir>().hedef = SecilenKule;
         Don(SecilenKule, Mermi);
     }
