@@ -53,8 +53,8 @@ public class Game_Maneger : MonoBehaviour
     void MuzikAyarla()
     {
         // The lookup path must match the scene; if it is missing, GetComponent on null throws.
-        GameObject go2 = GameObject.Find("/SoundManager/BgmSource");
-        AudioSource audioSource = go2.GetComponent<AudioSource>();
+        GameObject bgmSource = GameObject.Find("/SoundManager/BgmSource");
+        AudioSource audioSource = bgmSource.GetComponent<AudioSource>();
         audioSource.volume = 0.1f;
     }
     void Awake()
@@ -185,7 +185,7 @@ public class Game_Maneger : MonoBehaviour
         {
             if (secili_kule_varmi)
             {
-                GameObject secili_kule = (GameObject)son_secilen_kule.transform.GetChild(1).gameObject;
+                GameObject secili_kule = son_secilen_kule.transform.GetChild(1).gameObject;
 
                 Vector3 difference = go.transform.position - secili_kule.transform.position;
                 float rotationZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
@@ -276,9 +276,9 @@ public class Game_Maneger : MonoBehaviour
     {
         if (go.tag == "Ben")
         {
-            GameObject tower = go.transform.GetChild(0).gameObject;
+            GameObject aktifBg = go.transform.GetChild(0).gameObject;
             // Child 0 of a floor is its selection highlight; child 1 is the rotating gun.
-            tower.active = true;
+            aktifBg.active = true;
             secili_kule_varmi = true;
             son_secilen_kule = go;
         }
@@ -289,8 +289,8 @@ public class Game_Maneger : MonoBehaviour
         // Every entry in katlar must be set, because a null entry throws here.
         foreach (GameObject go in katlar)
         {
-            GameObject tower = go.transform.GetChild(0).gameObject;
-            tower.active = false;
+            GameObject aktifBg = go.transform.GetChild(0).gameObject;
+            aktifBg.active = false;
         }
     }
 

@@ -226,12 +226,9 @@ public class ShopMenager : MonoBehaviour
         string saveString = JsonUtility.ToJson(pm);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "Player.json"), saveString);
         
-        LevelDataList lvl = new LevelDataList();
-        
-        lvl.Levels = new List<LevelData>();
         string path = "json/LevelsData";
         TextAsset jsonFile = Resources.Load <TextAsset>(path);
-        lvl = JsonUtility.FromJson<LevelDataList>(jsonFile.text);
+        LevelDataList lvl = JsonUtility.FromJson<LevelDataList>(jsonFile.text);
         
         string lvlStr = JsonUtility.ToJson(lvl);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "LevelsData.json"), lvlStr);
@@ -290,7 +287,7 @@ public class ShopMenager : MonoBehaviour
                 {
                     string konum = "katlar/kat" + pm.Katlar[i];
                     GameObject obj = (GameObject) Resources.Load(konum);
-                    GameObject kat = (GameObject) Instantiate(obj,
+                    GameObject kat = Instantiate(obj,
                         kat_ekleme_noktasi[i].transform.position, Quaternion.identity);
                     kat.transform.parent = kat_ekleme_noktasi[i].transform;
 
@@ -298,7 +295,7 @@ public class ShopMenager : MonoBehaviour
                     {
                         string konumSilah = "silahlar/silah" + pm.Silahlar[i];
                         GameObject objSilah = (GameObject) Resources.Load(konumSilah);
-                        GameObject kutuSilah = (GameObject) Instantiate(objSilah,
+                        GameObject kutuSilah = Instantiate(objSilah,
                             kat.transform.GetChild(0).position, Quaternion.identity);
                         // The weapon sits under the floor's first child, the same mount that
                         // SilahEkle and KatYukselt use.
@@ -433,7 +430,7 @@ public class ShopMenager : MonoBehaviour
         KatBarAyarla(katId);
     }
 
-    private void SilahBigPaneliIlkAcilis(int katId)
+    private void SilahBigPaneliIlkAcilis(int silahId)
     {
         int pCount = SilahBig.transform.childCount;
         for (var i = 0; i < pCount; i++)
@@ -441,10 +438,10 @@ public class ShopMenager : MonoBehaviour
             SilahBig.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        SilahBig.transform.GetChild(katId).gameObject.SetActive(true);
+        SilahBig.transform.GetChild(silahId).gameObject.SetActive(true);
     }
 
-    private void SilahSmallPaneliIlkAcilis(int katId)
+    private void SilahSmallPaneliIlkAcilis(int silahId)
     {
         int pCount = SilahMini.transform.childCount;
         for (var i = 0; i < pCount; i++)
@@ -452,20 +449,20 @@ public class ShopMenager : MonoBehaviour
             SilahMini.transform.GetChild(i).gameObject.transform.GetChild(0).transform.gameObject.SetActive(false);
         }
 
-        SilahMini.transform.GetChild(katId).gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+        SilahMini.transform.GetChild(silahId).gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
     }
 
-    public void SilahHasarBarAyarla(int katId)
+    public void SilahHasarBarAyarla(int silahId)
     {
-        float g = silahlarGucPara[katId].guc;
+        float g = silahlarGucPara[silahId].guc;
         // Same scaling as KatBarAyarla, against MaxSilahHasarGucu.
         float barmax = (g / MaxSilahHasarGucu) * (100 / 100);
 
         silahlarHasarBarMaske.GetComponent<Image>().fillAmount = barmax;
     }
-    public void SilahHizBarAyarla(int katId)
+    public void SilahHizBarAyarla(int silahId)
     {
-        float g = silahlarGucPara[katId].hiz;
+        float g = silahlarGucPara[silahId].hiz;
         // Same scaling, using the weapon's hiz against MaxSilahHizGucu.
         float barmax = (g / MaxSilahHizGucu) * (100 / 100);
 
@@ -497,17 +494,17 @@ public class ShopMenager : MonoBehaviour
         
     }
     
-    public void SilahlarMiniBtn(int katId)
+    public void SilahlarMiniBtn(int silahId)
     {   
-        secilenSilahId = katId;
-        SilahBigPaneliIlkAcilis(katId);
-        SilahSmallPaneliIlkAcilis(katId);
-        SilahHasarBarAyarla(katId);
-        SilahHizBarAyarla(katId);
+        secilenSilahId = silahId;
+        SilahBigPaneliIlkAcilis(silahId);
+        SilahSmallPaneliIlkAcilis(silahId);
+        SilahHasarBarAyarla(silahId);
+        SilahHizBarAyarla(silahId);
         SilahfiyatGoster();
     }
     
-    private void BonusBigPaneliIlkAcilis(int katId)
+    private void BonusBigPaneliIlkAcilis(int bonusId)
     {
         int pCount = BonusBig.transform.childCount;
         for (var i = 0; i < pCount; i++)
@@ -515,10 +512,10 @@ public class ShopMenager : MonoBehaviour
             BonusBig.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        BonusBig.transform.GetChild(katId).gameObject.SetActive(true);
+        BonusBig.transform.GetChild(bonusId).gameObject.SetActive(true);
     }
 
-    private void BonusSmallPaneliIlkAcilis(int katId)
+    private void BonusSmallPaneliIlkAcilis(int bonusId)
     {
         int pCount = BonusMini.transform.childCount;
         for (var i = 0; i < pCount; i++)
@@ -526,10 +523,10 @@ public class ShopMenager : MonoBehaviour
             BonusMini.transform.GetChild(i).gameObject.transform.GetChild(0).transform.gameObject.SetActive(false);
         }
 
-        BonusMini.transform.GetChild(katId).gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+        BonusMini.transform.GetChild(bonusId).gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
     } 
     
-    private void BonusMiniTextPaneliIlkAcilis(int katId)
+    private void BonusMiniTextPaneliIlkAcilis(int bonusId)
     {
         int pCount = BonusTextMini.transform.childCount;
         for (var i = 0; i < pCount; i++)
@@ -537,10 +534,10 @@ public class ShopMenager : MonoBehaviour
             BonusTextMini.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        BonusTextMini.transform.GetChild(katId).gameObject.SetActive(true);
+        BonusTextMini.transform.GetChild(bonusId).gameObject.SetActive(true);
     } 
     
-    private void BonusBigTextPaneliIlkAcilis(int katId)
+    private void BonusBigTextPaneliIlkAcilis(int bonusId)
     {
         int pCount = BonusTextBig.transform.childCount;
         for (var i = 0; i < pCount; i++)
@@ -548,21 +545,21 @@ public class ShopMenager : MonoBehaviour
             BonusTextBig.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        BonusTextBig.transform.GetChild(katId).gameObject.SetActive(true);
+        BonusTextBig.transform.GetChild(bonusId).gameObject.SetActive(true);
     }
     
-    public void BonuslarMiniBtn(int katId)
+    public void BonuslarMiniBtn(int bonusId)
     {   
-        secilenBonusId = katId;
-        BonusBigPaneliIlkAcilis(katId);
-        BonusSmallPaneliIlkAcilis(katId);
-        BonusMiniTextPaneliIlkAcilis(katId);
-        BonusBigTextPaneliIlkAcilis(katId);
-        BonusFiyatGoster(katId);
+        secilenBonusId = bonusId;
+        BonusBigPaneliIlkAcilis(bonusId);
+        BonusSmallPaneliIlkAcilis(bonusId);
+        BonusMiniTextPaneliIlkAcilis(bonusId);
+        BonusBigTextPaneliIlkAcilis(bonusId);
+        BonusFiyatGoster(bonusId);
        
     }
 
-    public void BonusFiyatGoster(int katId)
+    public void BonusFiyatGoster(int bonusId)
     {
         // The price comes from secilenBonusId, which BonuslarMiniBtn sets before calling; at start
         // it is 0.
@@ -718,7 +715,7 @@ public class ShopMenager : MonoBehaviour
 
                 string konum = "katlar/kat" + 0;
                 GameObject obj = (GameObject) Resources.Load(konum);
-                GameObject kat = (GameObject) Instantiate(obj,
+                GameObject kat = Instantiate(obj,
                     kat_ekleme_noktasi[pm.KatSayisi].transform.position, Quaternion.identity);
                 kat.transform.parent = kat_ekleme_noktasi[pm.KatSayisi].transform;
 
@@ -758,7 +755,7 @@ public class ShopMenager : MonoBehaviour
                     int katid = pm.Katlar[aktifKule] + 1;
                     string konum = "katlar/kat" + katid;
                     GameObject obj = (GameObject) Resources.Load(konum);
-                    GameObject kat = (GameObject) Instantiate(obj,
+                    GameObject kat = Instantiate(obj,
                         kat_ekleme_noktasi[aktifKule].transform.position, Quaternion.identity);
                     kat.transform.parent = kat_ekleme_noktasi[aktifKule].transform;
 
@@ -768,7 +765,7 @@ public class ShopMenager : MonoBehaviour
                     {
                         string konumSilah = "silahlar/silah" + pm.Silahlar[aktifKule];
                         GameObject objSilah = (GameObject) Resources.Load(konumSilah);
-                        GameObject kutuSilah = (GameObject) Instantiate(objSilah,
+                        GameObject kutuSilah = Instantiate(objSilah,
                             kat.transform.GetChild(0).position, Quaternion.identity);
                         kutuSilah.transform.parent = kat.transform.GetChild(0).transform;
                     }
@@ -818,9 +815,9 @@ public class ShopMenager : MonoBehaviour
 
                 string konum = "silahlar/silah" + secilenSilahId;
                 GameObject obj = (GameObject) Resources.Load(konum);
-                GameObject kat = (GameObject) Instantiate(obj,
+                GameObject kutuSilah = Instantiate(obj,
                     kat_ekleme_noktasi[aktifKule].transform.GetChild(0).GetChild(0).position, Quaternion.identity);
-                kat.transform.parent = kat_ekleme_noktasi[aktifKule].transform.GetChild(0).GetChild(0).transform;
+                kutuSilah.transform.parent = kat_ekleme_noktasi[aktifKule].transform.GetChild(0).GetChild(0).transform;
 
                 ParaEksilt(silahlarGucPara[secilenSilahId].para);
 

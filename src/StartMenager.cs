@@ -59,13 +59,14 @@ public class StartMenager : MonoBehaviour
     {
         // Find returns null if no root object is named SoundManager, and the next line then
         // throws.
-        GameObject pm = GameObject.Find("/SoundManager");
-        pm.GetComponent<SoundManager>().MuzikSesiAyarla(0.5f,true);
+        GameObject soundManager = GameObject.Find("/SoundManager");
+        soundManager.GetComponent<SoundManager>().MuzikSesiAyarla(0.5f,true);
     }
     void IlkKayit()
     {
         // GetInt returns 0 for a missing key, so this runs on first launch. The flag is set only
-        // after the files are written, so a failed write is retried on the next launch.
+        // after Player.json and LevelsData.json are written, so a failed write of those is retried
+        // on the next launch.
         if (PlayerPrefs.GetInt("ilkkayit") !=1)
         {
             // Two entries are 0, matching KatSayisi = 2, and the other four are -1.
@@ -134,7 +135,7 @@ public class StartMenager : MonoBehaviour
         {
             if (i< levelScore.LevelScores.Count)
             {
-                GameObject go = Instantiate(item, item.transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(item, item.transform.position, Quaternion.identity);
                 go.transform.parent = panelItems.transform;
                 RectTransform rectTransform = go.GetComponent<RectTransform>();
                 // Setting transform.parent keeps world scale, so under a scaled canvas the local
@@ -167,7 +168,7 @@ public class StartMenager : MonoBehaviour
             else if (i < levelScore.LevelScores.Count+1)
             {
 
-                GameObject go = Instantiate(item, item.transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(item, item.transform.position, Quaternion.identity);
                 go.transform.parent = panelItems.transform;
                 RectTransform rectTransform = go.GetComponent<RectTransform>();
                 rectTransform.localScale = new Vector3(1f, 1f, 1f);
@@ -180,7 +181,7 @@ public class StartMenager : MonoBehaviour
             else
             {
                 // Locked items get no click listener, so they cannot start a level.
-                GameObject go = Instantiate(itemLuck, itemLuck.transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(itemLuck, itemLuck.transform.position, Quaternion.identity);
                 go.transform.parent = panelItems.transform;
                 RectTransform rectTransform = go.GetComponent<RectTransform>();
                 rectTransform.localScale = new Vector3(1f, 1f, 1f);
