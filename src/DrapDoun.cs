@@ -24,31 +24,31 @@ public class DrapDoun : MonoBehaviour
     void DropdownValueChanged(Dropdown change)
     {
         //Tower
-        var go = transform.parent.Find("PanelTower");
+        var panelTower = transform.parent.Find("PanelTower");
         // Both panels must be siblings of this dropdown under the same parent.
-        for (int i = 0; i < go.childCount; i++)
+        for (int i = 0; i < panelTower.childCount; i++)
         {
             if (i <= change.value)
             {
-                go.transform.GetChild(i).gameObject.SetActive(true);
+                panelTower.transform.GetChild(i).gameObject.SetActive(true);
             }
             else
             {
-                go.transform.GetChild(i).gameObject.SetActive(false);
+                panelTower.transform.GetChild(i).gameObject.SetActive(false);
             }
         }
 
         //Wepon...
-        var go1 = transform.parent.Find("PanelWepon");
-        for (int i = 0; i < go1.childCount; i++)
+        var panelWepon = transform.parent.Find("PanelWepon");
+        for (int i = 0; i < panelWepon.childCount; i++)
         {
             if (i <= change.value)
             {
-                go1.transform.GetChild(i).gameObject.SetActive(true);
+                panelWepon.transform.GetChild(i).gameObject.SetActive(true);
             }
             else
             {
-                go1.transform.GetChild(i).gameObject.SetActive(false);
+                panelWepon.transform.GetChild(i).gameObject.SetActive(false);
             }
         }
 

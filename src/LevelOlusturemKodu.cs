@@ -23,7 +23,7 @@ public class LevelOlusturemKodu : MonoBehaviour
 
     private void Start()
     {
-        string v_V = string.Empty;
+        string v_levelMetni = string.Empty;
         
         int v_leveldegeri = 105;
 
@@ -54,11 +54,11 @@ public class LevelOlusturemKodu : MonoBehaviour
                 v_leveldegeri += 1;
 
 
-                v_V += "{'LevelNo': " + v_leveldegeri + ",\n";
+                v_levelMetni += "{'LevelNo': " + v_leveldegeri + ",\n";
                 // Always written as 5, which shows all six slots since it is a dropdown index.
-                v_V += "'KatSayisi': 5,\n";
-                v_V += "'Silahlar':["+silahlar[0].ToString()+", "+ silahlar[1].ToString() + ", " + silahlar[2].ToString() + ", " + silahlar[3].ToString() + ", " + silahlar[4].ToString() + ", " + silahlar[5].ToString() +  "],\n";
-                v_V += "'Katlar':[" + katlar[0].ToString() + ", " + katlar[1].ToString() + ", " + katlar[2].ToString() + ", " + katlar[3].ToString() + ", " + katlar[4].ToString() + ", " + katlar[5].ToString() + "]},";
+                v_levelMetni += "'KatSayisi': 5,\n";
+                v_levelMetni += "'Silahlar':["+silahlar[0].ToString()+", "+ silahlar[1].ToString() + ", " + silahlar[2].ToString() + ", " + silahlar[3].ToString() + ", " + silahlar[4].ToString() + ", " + silahlar[5].ToString() +  "],\n";
+                v_levelMetni += "'Katlar':[" + katlar[0].ToString() + ", " + katlar[1].ToString() + ", " + katlar[2].ToString() + ", " + katlar[3].ToString() + ", " + katlar[4].ToString() + ", " + katlar[5].ToString() + "]},";
 
 
             }
@@ -66,7 +66,7 @@ public class LevelOlusturemKodu : MonoBehaviour
         }
         
 
-        Debug.Log(v_V);
+        Debug.Log(v_levelMetni);
     }
 
     void KatlarKaristir()
@@ -187,7 +187,7 @@ public class LevelOlusturemKodu : MonoBehaviour
     /// </summary>
     void KatYokmuYuksekOlduKontrol(int indexx)
     {
-        //ÖNCE EN KUCUK DEÐERÝ BUL
+        //ÖNCE EN KUCUK DEĞERİ BUL
 
         int v_enKucuk = katlar[0];
         for (int i = 0; i < katlar.Length; i++)
@@ -200,7 +200,7 @@ public class LevelOlusturemKodu : MonoBehaviour
         }
 
 
-        //RASGELE 3-4 DEÐER SONUNA EKLE ÇIKAN DEÐER ÖNCEKÝ DEÐERDEN YÜKSEKSE KAT YOK OLMADI KABUL EDÝLÝR DÜÞÜKSE YOK OLDU DENÝR TEKRAR BAÞA DÖNÜLÜR
+        //RASGELE 3-4 DEĞER SONUNA EKLE ÇIKAN DEĞER ÖNCEKİ DEĞERDEN YÜKSEKSE KAT YOK OLMADI KABUL EDİLİR DÜŞÜKSE YOK OLDU DENİR TEKRAR BAŞA DÖNÜLÜR
 
         while (true)
         {
@@ -248,7 +248,7 @@ public class LevelOlusturemKodu : MonoBehaviour
             v_idegerler.Add(katlar[i]);
         }
 
-        bool v_bool = false;
+        bool v_ayniSayiFazla = false;
 
         int sayac = 0;
         int enbuyuksayi = 0;
@@ -275,11 +275,11 @@ public class LevelOlusturemKodu : MonoBehaviour
 
         if(enbuyuksayi > 3)
         {
-            v_bool = true;
+            v_ayniSayiFazla = true;
         }
 
         
-        return v_bool;
+        return v_ayniSayiFazla;
         
     }
 
@@ -293,7 +293,7 @@ public class LevelOlusturemKodu : MonoBehaviour
             v_idegerler.Add(silahlar[i]);
         }
 
-        bool v_bool = false;
+        bool v_ayniSayiFazla = false;
 
         int sayac = 0;
         int enbuyuksayi = 0;
@@ -319,11 +319,11 @@ public class LevelOlusturemKodu : MonoBehaviour
 
         if (enbuyuksayi > 3)
         {
-            v_bool = true;
+            v_ayniSayiFazla = true;
         }
 
 
-        return v_bool;
+        return v_ayniSayiFazla;
 
     }
 

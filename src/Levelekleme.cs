@@ -54,10 +54,10 @@ public class Levelekleme : MonoBehaviour
             LUN_transform.localScale = new Vector3(1, 1, 1);
 
 
-            Text text1 = itemL.transform.GetChild(3).gameObject.GetComponent<Text>();
+            Text noText = itemL.transform.GetChild(3).gameObject.GetComponent<Text>();
 
             // Row numbers start at 1 while list indices start at 0.
-            text1.text = (i + 1).ToString();
+            noText.text = (i + 1).ToString();
             Dropdown katSayisiDropdown = itemL.transform.GetChild(0).gameObject.GetComponent<Dropdown>();
             katSayisiDropdown.value = levelData.Levels[i].KatSayisi;
 
@@ -192,10 +192,10 @@ public class Levelekleme : MonoBehaviour
         RectTransform LUN_transform = itemL.GetComponent<RectTransform>();
         LUN_transform.localScale = new Vector3(1, 1, 1);
 
-        Text text1 = itemL.transform.GetChild(3).gameObject.GetComponent<Text>();
+        Text noText = itemL.transform.GetChild(3).gameObject.GetComponent<Text>();
 
         // Child count already includes the new row, so it is numbered one past the previous last.
-        text1.text = itemsPanel.transform.childCount.ToString();
+        noText.text = itemsPanel.transform.childCount.ToString();
         sevedText.SetActive(false);
     }
 

@@ -51,8 +51,7 @@ public class MoreGames : MonoBehaviour {
 
     private void Processjson(string jsonString)
     {
-        MoreGamesModel mgModel=new MoreGamesModel();
-        mgModel= JsonUtility.FromJson<MoreGamesModel>(jsonString);
+        MoreGamesModel mgModel= JsonUtility.FromJson<MoreGamesModel>(jsonString);
         // Stores the time of the last parsed response under "games".
         PlayerPrefs.SetString("games",System.DateTime.Now.ToString());
         // icon indir
@@ -68,7 +67,7 @@ public class MoreGames : MonoBehaviour {
             for(int i=0;i<oyunSayisi;i++)
             {
                 GameObject obj_Game = (GameObject)Resources.Load("Game");
-                GameObject go=(GameObject)Instantiate(obj_Game,obj_Game.transform.position,Quaternion.identity);
+                GameObject go=Instantiate(obj_Game,obj_Game.transform.position,Quaternion.identity);
                 go.transform.parent = GameEklenmeAlani.transform;
                 RectTransform myComponent = go.GetComponent<RectTransform>();
                 myComponent.transform.localScale = new Vector3(1,1,1);
@@ -83,12 +82,11 @@ public class MoreGames : MonoBehaviour {
         }
         
     }
-    private void GoToGame(string message)
+    private void GoToGame(string link)
     {
-        string paketAdi = string.Empty;
         // The link is escaped and put into a Play Store market URL; null becomes an empty id.
-        paketAdi="market://details?id="+Uri.EscapeDataString(message ?? string.Empty);
-        Application.OpenURL(paketAdi);
+        string goUrl="market://details?id="+Uri.EscapeDataString(link ?? string.Empty);
+        Application.OpenURL(goUrl);
     }
 
 

@@ -33,16 +33,13 @@ public class NativeTextShare : MonoBehaviour
     /// </summary>
     public void ReteUs()
     {
-        string paketAdi = string.Empty;
-        paketAdi="com.milelio.towerwar";
-         string goUrl= string.Empty;
-         goUrl="market://details?id="+paketAdi;
+        string paketAdi="com.milelio.towerwar";
+         string goUrl="market://details?id="+paketAdi;
          Application.OpenURL(goUrl);
     }
     public void Facebook()
     {
-        string facebookAdi = string.Empty;
-        facebookAdi="https://www.facebook.com/example-page/";
+        string facebookAdi="https://www.facebook.com/example-page/";
         Application.OpenURL(facebookAdi);
     }
 }

@@ -106,7 +106,7 @@ public class ReklamMenager : MonoBehaviour {
          GenelPara.GetComponent<TextMeshProUGUI>().text=gelen_para.ToString();
          SatisGenelPara.GetComponent<TextMeshProUGUI>().text=gelen_para.ToString();
          // Requires an object named GameMenager carrying ShopMenager.
-         GameObject gameMenager = GameObject.Find("GameMenager") as GameObject;
+         GameObject gameMenager = GameObject.Find("GameMenager");
          gameMenager.GetComponent<ShopMenager>().MagazaSatisParaAyarla(gelen_para);
      }
 	

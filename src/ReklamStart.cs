@@ -68,13 +68,13 @@ public class ReklamStart : MonoBehaviour
 
     private void RequestInterstitial()
     {
-             string adUnityId = string.Empty;
+             string adUnitId = string.Empty;
 #if UNITY_IOS
-             adUnityId = FullScrean_IOS;
+             adUnitId = FullScrean_IOS;
 #else
-             adUnityId = FullScrean_Android;
+             adUnitId = FullScrean_Android;
 #endif
-             interstitial = new InterstitialAd(adUnityId);
+             interstitial = new InterstitialAd(adUnitId);
              AdRequest adRequest = new AdRequest.Builder().Build();
             interstitial.LoadAd(adRequest);        
            // After each interstitial closes, a new one is loaded so the next show can succeed.
@@ -126,14 +126,14 @@ public class ReklamStart : MonoBehaviour
     }
     private void RequestRewardBasedVideo()
     {
-        string adUnityId = string.Empty;
+        string adUnitId = string.Empty;
 #if UNITY_IOS
-        adUnityId = Video_IOS;
+        adUnitId = Video_IOS;
 #else
-        adUnityId = Video_Android;
+        adUnitId = Video_Android;
 #endif
         AdRequest request = new AdRequest.Builder().Build();
-        rewardBasedVideo.LoadAd(request, adUnityId);
+        rewardBasedVideo.LoadAd(request, adUnitId);
     }
 
     private void UnityVideoAdsRequest()
